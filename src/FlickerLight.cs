@@ -1,0 +1,51 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Now and then dims a light to a random level and brings it back, with random pauses between
+/// flickers.
+/// </summary>
+public class FlickerLight : MonoBehaviour {
+    private Light m_light;
+    private float baseIntensity;
+    public float flickerSpeed = 0.15f;
+
+    public float minFlicker = 0.15f;
+
+	void Awake () {
+        m_light = GetComponent<Light>();
+        baseIntensity = m_light.intensity;
+        StartCoroutine(RandomFlicker());
+    }
+
+    IEnumerator RandomFlicker() {
+        // Waits 0.05 to 2 seconds between flickers.
+        float randTime = Random.Range(0.05f, 2.0f);
+        yield return new WaitForSeconds(randTime);
+
+        // If minFlicker is greater than baseIntensity, the range is reversed and can brighten the
+        // light instead of dimming it.
+        float newIntensity = Random.Range(minFlicker, baseIntensity);
+
+        float t = 0.0f;
+        while(t < flickerSpeed) {
+            float intensity = Mathf.Lerp(baseIntensity, newIntensity, t / flickerSpeed);
+            m_light.intensity = intensity;
+            yield return new WaitForEndOfFrame();
+            t += Time.deltaTime;
+        }
+
+        t = 0.0f;
+        while (t < flickerSpeed) {
+            float intensity = Mathf.Lerp(newIntensity, baseIntensity, t / flickerSpeed);
+            m_light.intensity = intensity;
+            yield return new WaitForEndOfFrame();
+            t += Time.deltaTime;
+        }
+
+        // Starts the next flicker by nesting a new call, so the chain of coroutines grows for as
+        // long as the light exists.
+        yield return RandomFlicker();
+    }
+}
