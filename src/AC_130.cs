@@ -80,7 +80,7 @@ public class AC_130 : MonoBehaviour
 
     void Fire()
     {
-        if (Gameplay.Instance.CurrentFireState == Gameplay.State.WaitingForInput || Gameplay.Instance.IsGameOver)
+        if (Gameplay.Instance.CurrentFireState == Gameplay.State.WIDE || Gameplay.Instance.IsGameOver)
             return;
 
         // weapons[i] serves fire state i + 1, so state 2 uses weapons[1].

@@ -3,7 +3,6 @@ using System.Collections;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using UnityEngine.Networking;
-using LucidSightTools;
 using TortaZa;
 
 public class AdViewableAsset : MonoBehaviour , IPointerEnterHandler , IPointerExitHandler, IPointerDownHandler

@@ -1,4 +1,3 @@
-using DarkArtsStudios.ScreenshotCreator;
 using UnityEngine;
 
 public class Bunker : MonoBehaviour

@@ -33,8 +33,8 @@ public class BunkerDetection : MonoBehaviour
     void OnTriggerEnter(Collider col)
     {
         
-        // Proximity warnings apply only in arcade mode.
-        if(col.gameObject.CompareTag(Tags.ZOMBIE) && Gameplay.Instance.GameMode == eGameMode.ARCADE)
+        // Proximity warnings apply only in bunker defence mode.
+        if(col.gameObject.CompareTag(Tags.ZOMBIE) && Gameplay.Instance.GameMode == Gameplay.eGameMode.BUNKER_DEFENSE)
         {
             col.gameObject.GetComponent<Zombie>().DisplayWarningSignal();
      

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using LucidSightTools.RedwoodData;
 
 public class BunkerUpgradeButton : MonoBehaviour 
 {

@@ -116,7 +116,7 @@ public class CharacterNavAgent : MonoBehaviour {
         }
 
         if (infoDisplay != null) {
-            infoDisplay.gameObject.SetActive(Gameplay.Instance.CurrentFireState != CarFireController.eFireState.OUT && !Gameplay.Instance.IsGameOver);
+            infoDisplay.gameObject.SetActive(Gameplay.Instance.CurrentFireState != Gameplay.State.WIDE && !Gameplay.Instance.IsGameOver);
         }
     }
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using PoolManagerPackage;
 
 public class ParticlePoolManager : PoolManager 
 {

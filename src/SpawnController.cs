@@ -40,7 +40,7 @@ public class SpawnController : MonoBehaviour
 
     void Start()
     {
-        if (Gameplay.Instance.GameMode == Gameplay.eGameMode.DEFENSE)
+        if (Gameplay.Instance.GameMode == Gameplay.eGameMode.BUNKER_DEFENSE)
         {
             InitBunkerDefense();
         }

@@ -128,7 +128,7 @@ public class SpawnZone : MonoBehaviour {
     private void Spawn()
     {
         // Defence mode gates this spawn on the civilian cap rather than the zombie cap.
-        if (Gameplay.Instance.GameMode == Gameplay.eGameMode.DEFENSE)
+        if (Gameplay.Instance.GameMode == Gameplay.eGameMode.BUNKER_DEFENSE)
         {
             if (!ZombieData.Instance.CanSpawnCivi())
                 return;

@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using System.Collections;
 using System.Collections.Generic;
 
-public class UtilityFunctions
+public static class UtilityFunctions
 {
 	private static bool loadOccurring = false;
 
@@ -21,7 +21,7 @@ public class UtilityFunctions
 	/// <summary>
 	/// Shuffles in place and returns the same list.
 	/// </summary>
-	public static List<T> ShuffleList<T>(List<T> listToShuffle){
+	public static List<T> ShuffleList<T>(this List<T> listToShuffle){
 		for(int i = listToShuffle.Count -1; i > 0; i--)
 		{
 			int rnd = UnityEngine.Random.Range(0,i);

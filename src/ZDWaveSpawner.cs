@@ -63,9 +63,9 @@ public class ZDWaveSpawner : MonoBehaviour
     IEnumerator PerformSpawn()
     {
 
-        // Only NORMAL mode schedules the next wave. In other modes, spawning stops after this
+        // Only bunker defence mode schedules the next wave. In other modes, spawning stops after this
         // call.
-        if (Gameplay.Instance.GameMode == GameModes.NORMAL)
+        if (Gameplay.Instance.GameMode == Gameplay.eGameMode.BUNKER_DEFENSE)
         {
             List<ZombiePoolManager.ZombieType> npcs = NPCListCreator(diffculty);
             // Spreads list building and spawning over two frames.

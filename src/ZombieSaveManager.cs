@@ -115,7 +115,7 @@ public class ZombieSaveManager : MonoBehaviour
         SavedBooleans[key] = value;
     }
 
-    public bool GetBool(string key, bool defaultValue)
+    public bool GetBool(string key, bool defaultValue = false)
     {
         // A missing key gets its default stored, so the default is saved on the next commit.
         if (!SavedBooleans.ContainsKey(key))
@@ -131,7 +131,7 @@ public class ZombieSaveManager : MonoBehaviour
         SavedInts[key] = value;
     }
 
-    public int GetInt(string key, int defaultValue)
+    public int GetInt(string key, int defaultValue = 0)
     {
         if (!SavedInts.ContainsKey(key))
         {

@@ -1,0 +1,7 @@
+/// <summary>
+/// Tag names set on scene objects.
+/// </summary>
+public static class Tags
+{
+    public const string ZOMBIE = "Zombie";
+}

@@ -1,0 +1,13 @@
+// Stand-in for the Oculus Platform SDK's Models.Error (outside package).
+namespace Oculus.Platform.Models
+{
+    public class Error
+    {
+        public readonly string Message;
+
+        public Error(string message)
+        {
+            Message = message;
+        }
+    }
+}

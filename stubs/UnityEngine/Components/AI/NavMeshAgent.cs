@@ -1,0 +1,47 @@
+// Stand-in for Unity's NavMeshAgent (engine not rebuilt): walks straight to its destination on the ground plane (y kept).
+namespace UnityEngine.AI
+{
+    public class NavMeshAgent : Behaviour
+    {
+        public float speed = 3.5f;
+        Vector3 target;
+        bool hasPath;
+
+        public Vector3 destination { get { return hasPath ? target : transform.position; } set { SetDestination(value); } }
+
+        public bool SetDestination(Vector3 target)
+        {
+            this.target = target;
+            hasPath = true;
+            return true;
+        }
+
+        public void Move(Vector3 offset) { transform.position += offset; }
+
+        // The point maxDistance along the straight path (or its end); true when the path ends first, like Unity.
+        public bool SamplePathPosition(int areaMask, float maxDistance, out NavMeshHit hit)
+        {
+            Vector3 d = Flat();
+            float dist = d.magnitude;
+            hit = new NavMeshHit { position = transform.position + (dist > maxDistance ? d / dist * maxDistance : d) };
+            return dist < maxDistance;
+        }
+
+        Vector3 Flat()
+        {
+            if (!hasPath) return Vector3.zero;
+            Vector3 d = target - transform.position;
+            d.y = 0f;
+            return d;
+        }
+
+        void Update()
+        {
+            Vector3 d = Flat();
+            float dist = d.magnitude, step = speed * Time.deltaTime;
+            if (dist == 0f) return;
+            transform.rotation = Quaternion.LookRotation(d, Vector3.up);
+            transform.position += dist > step ? d / dist * step : d;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for Unity's BoxCollider (engine not rebuilt): axis-aligned, not rotated or scaled.
+namespace UnityEngine
+{
+    public class BoxCollider : Collider
+    {
+        public Vector3 center;
+        public Vector3 size = new Vector3(1f, 1f, 1f);
+
+        internal override Vector3 HalfExtents { get { return size * 0.5f; } }
+        internal override Vector3 Center { get { return transform.position + center; } }
+    }
+}

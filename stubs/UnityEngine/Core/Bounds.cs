@@ -1,0 +1,10 @@
+// Stand-in for Unity's Bounds (engine not rebuilt).
+namespace UnityEngine
+{
+    public struct Bounds
+    {
+        public Vector3 center, extents;
+
+        public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
+    }
+}

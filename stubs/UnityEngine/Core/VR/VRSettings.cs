@@ -1,0 +1,8 @@
+// Stand-in for Unity 5's VRSettings (engine not rebuilt).
+namespace UnityEngine.VR
+{
+    public static class VRSettings
+    {
+        public static float renderScale { get; set; } = 1f;
+    }
+}

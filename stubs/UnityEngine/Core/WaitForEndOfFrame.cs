@@ -1,0 +1,5 @@
+// Stand-in for Unity's WaitForEndOfFrame (engine not rebuilt).
+namespace UnityEngine
+{
+    public sealed class WaitForEndOfFrame : YieldInstruction { }
+}

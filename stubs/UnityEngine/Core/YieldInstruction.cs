@@ -1,0 +1,5 @@
+// Stand-in for Unity's YieldInstruction (engine not rebuilt).
+namespace UnityEngine
+{
+    public class YieldInstruction { }
+}

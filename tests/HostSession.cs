@@ -1,0 +1,61 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+// Starts the host in-process on a fresh data folder (saved values given first through
+// ZombieSaveManager), drives it with the host's commands and captures what it prints.
+public sealed class HostSession : IDisposable
+{
+    public readonly string DataDir;
+    readonly StringWriter output = new StringWriter();
+    readonly TextWriter console = Console.Out;
+
+    public HostSession(string scene = GameScenes.MainMenu, Action<ZombieSaveManager> save = null, string dataDir = null)
+    {
+        Console.SetOut(output);
+        Engine.Reset();
+        DataDir = dataDir ?? Path.Combine(Path.GetTempPath(), "host-test-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(DataDir);
+        Application.persistentDataPath = DataDir;
+        if (save != null)
+        {
+            save(ZombieSaveManager.Instance);
+            ZombieSaveManager.Instance.CommitSave();
+        }
+        // Statics a new process would start with.
+        typeof(UtilityFunctions).GetField("loadOccurring", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        Gameplay.GAME_MODE = Gameplay.eGameMode.BUNKER_DEFENSE;
+        Gameplay.START_WAVE = 0;
+        GameHost.Start(new GameHost.Options { Scene = scene, Fast = true, Seed = 1, DataDir = DataDir });
+    }
+
+    public string Output { get { return output.ToString(); } }
+
+    // Runs commands in turn; returns the last one's answer.
+    public string Do(params string[] commands)
+    {
+        string answer = string.Empty;
+        foreach (string command in commands)
+            answer = GameHost.Execute(command);
+        return answer;
+    }
+
+    public GameObject Find(string path) { return GameHost.FindActive(path); }
+
+    public string Text(string path) { return Find(path).GetComponent<Text>().text; }
+
+    // A second save manager reading the save file as it is now (the game's own load).
+    public ZombieSaveManager Saved()
+    {
+        return new GameObject("SaveReader").AddComponent<ZombieSaveManager>();
+    }
+
+    public void Dispose()
+    {
+        Engine.Reset();
+        Console.SetOut(console);
+        try { Directory.Delete(DataDir, true); } catch (IOException) { }
+    }
+}
