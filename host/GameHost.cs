@@ -59,8 +59,6 @@ public static class GameHost
         SceneLoads = 0;
         SceneName = null;
         sceneMarker = null;
-        shownText.Clear();
-        shownAt.Clear();
         clock = Stopwatch.StartNew();
         clockStart = Time.time;
 
@@ -234,6 +232,8 @@ public static class GameHost
         SceneName = SceneManager.GetActiveScene().name;
         Console.Out.WriteLine("SCENE: " + SceneName);
         sceneMarker = new GameObject("(host scene marker)");
+        shownText.Clear();
+        shownAt.Clear();
         PrintTexts(true);
     }
 

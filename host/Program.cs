@@ -51,7 +51,14 @@ public static class Program
             }
             if (line == null || line.Trim() == "quit")
                 break;
-            GameHost.Execute(line);
+            try
+            {
+                GameHost.Execute(line);
+            }
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
+            {
+                Console.Out.WriteLine("bad number in: " + line);
+            }
         }
     }
 }

@@ -44,7 +44,7 @@ public class LSPool : MonoBehaviour
         if (t == null)
         {
             GameObject go = new GameObject("LSPoolAudio");
-            go.AddComponent<AudioSource>();
+            go.AddComponent<AudioSource>().playOnAwake = false;
             go.AddComponent<AutoAudioDeath>();
             t = go.transform;
             m_Home[t] = m_FreeAudio;

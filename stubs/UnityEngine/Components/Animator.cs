@@ -17,7 +17,7 @@ namespace UnityEngine
         public float speed = 1f;
         public string CurrentState;
         readonly Dictionary<string, Clip> onSet = new Dictionary<string, Clip>(), onFalse = new Dictionary<string, Clip>();
-        Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         Clip playing;
         float t;
         int next;
@@ -76,9 +76,6 @@ namespace UnityEngine
                 else playing = null;
             }
         }
-
-        // Each instantiated copy gets its own parameters.
-        void Awake() { bools = new Dictionary<string, bool>(); }
 
         // Like Unity, a deactivated animator goes back to its default state and parameters.
         void OnDisable()

@@ -3,6 +3,7 @@ using System;
 
 namespace UnityEngine
 {
+    [Serializable]
     public class CanvasRenderer
     {
         float from = 1f, to = 1f, start, duration;

@@ -21,7 +21,7 @@ namespace UnityEngine
         static readonly List<Invocation> invokes = new List<Invocation>();
         static readonly Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
         static int frame;
-        static float fixedDue;
+        static double now, fixedDue;
         static bool building;
 
         public static IEnumerable<GameObject> AllGameObjects { get { return all.ToArray(); } }
@@ -29,9 +29,9 @@ namespace UnityEngine
         public static void Step(float dt)
         {
             frame++;
-            Time.time += dt;
+            Time.time = (float)(now += dt);
             fixedDue += dt;
-            while (fixedDue >= FixedDeltaTime - 1e-5f)
+            while (fixedDue >= FixedDeltaTime - 1e-5)
             {
                 fixedDue -= FixedDeltaTime;
                 Time.deltaTime = FixedDeltaTime;
@@ -44,12 +44,16 @@ namespace UnityEngine
                 if (!b.started && b.awake && b.isActiveAndEnabled) { b.started = true; Send(b, "Start", null); }
             Each("Update");
             foreach (Invocation inv in invokes.ToArray())
-                if (Time.time >= inv.at && invokes.Remove(inv) && inv.owner) Send(inv.owner, inv.name, null);
+                if (Time.time >= inv.at - 1e-5f && invokes.Remove(inv) && inv.owner) Send(inv.owner, inv.name, null);
             Resume(Due);
             Each("LateUpdate");
             Resume(c => c.waitingOn is WaitForEndOfFrame);
-            foreach (Object o in pendingDestroy.ToArray()) DestroyNow(o);
-            pendingDestroy.Clear();
+            while (pendingDestroy.Count > 0)
+            {
+                Object[] dead = pendingDestroy.ToArray();
+                pendingDestroy.Clear();
+                foreach (Object o in dead) DestroyNow(o);
+            }
             SceneManager.EndFrame();
             Input.EndFrame();
         }
@@ -71,7 +75,7 @@ namespace UnityEngine
             SceneManager.pending.Clear();
             SceneManager.active = "";
             frame = 0;
-            fixedDue = 0f;
+            fixedDue = now = 0;
             building = false;
             Time.time = Time.deltaTime = 0f;
             Input.Clear();
@@ -383,7 +387,7 @@ namespace UnityEngine
         {
             if (c.yieldFrame >= frame) return false;
             object w = c.waitingOn;
-            if (w is WaitForSeconds) return Time.time >= c.resumeAt;
+            if (w is WaitForSeconds) return Time.time >= c.resumeAt - 1e-5f;
             if (w is AsyncOperation) return ((AsyncOperation)w).isDone;
             if (w is Coroutine) return ((Coroutine)w).finished;
             return !(w is WaitForEndOfFrame || w is WaitForFixedUpdate);
