@@ -109,6 +109,7 @@ public static class MainMenuScene
 
         menu.iapPanel = Slide("IAPPanel", canvas, false);
         Button(menu.iapPanel.gameObject, "IAPBackButton", "BACK", menu.ExitIAPMenu);
+        MenuAds.Build(menu.iapPanel.gameObject);
 
         menu.gameModePanel = Slide("GameModePanel", canvas, false);
         GameObject modes = menu.gameModePanel.gameObject;

@@ -14,6 +14,7 @@ namespace TortaZa
         public VARSSv2 adMachine;
 
         public string applicationID = string.Empty;
+        public string varssServer = string.Empty;
 
         public Vector3 offScreenPos = new Vector3(-10000f, -10000f, -10000f);
 
@@ -67,6 +68,8 @@ namespace TortaZa
         {
             // Works on the static instance, not necessarily this component.
             instance.adMachine = new VARSSv2();
+            if (!string.IsNullOrEmpty(varssServer))
+                instance.adMachine.varssServer = varssServer;
             instance.adMachine.DownloadProgressEvent += DownloadProgressDelegate;
             // The ad manager survives scene loads.
             MonoBehaviour.DontDestroyOnLoad(instance);

@@ -60,8 +60,8 @@ namespace UnityEngine
 
         public static void Run(float seconds, float dt = 0.02f)
         {
-            float end = Time.time + seconds;
-            while (Time.time < end - 1e-4f) Step(dt);
+            double end = now + seconds;
+            while (now < end - 1e-6) Step(dt);
         }
 
         public static void Reset()

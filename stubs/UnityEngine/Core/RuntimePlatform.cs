@@ -1,5 +1,5 @@
 // Stand-in for Unity's RuntimePlatform (engine not rebuilt).
 namespace UnityEngine
 {
-    public enum RuntimePlatform { LinuxPlayer = 13, Android = 11 }
+    public enum RuntimePlatform { LinuxPlayer = 13 }
 }
