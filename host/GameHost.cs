@@ -52,7 +52,8 @@ public static class GameHost
 
         SceneManager.Register("Splash", SplashScene.Build);
         SceneManager.Register(GameScenes.MainMenu, MainMenuScene.Build);
-        // DesertScene.Register(); BeachScene.Register();
+        DesertScene.Register();
+        BeachScene.Register();
 
         AudioSource.Played -= OnPlayed;
         AudioSource.Played += OnPlayed;

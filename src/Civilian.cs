@@ -9,8 +9,8 @@ public class Civilian : CharacterNavAgent {
     private Vector3 targetDestination;
     private bool isOnBoat = false;
     /// <summary>
-    /// This public flag, set before spawning, only disables navigation in OnSpawned; the private
-    /// isOnBoat is what drives the boat movement.
+    /// This public flag is set while seated on a boat and cleared on landing; the boat waits on it,
+    /// and OnSpawned keeps navigation off while it is set.
     /// </summary>
     public bool IsOnBoat = false;
 
@@ -94,6 +94,7 @@ public class Civilian : CharacterNavAgent {
             if (magnitudeToDest < 1.5f) {
                 naveMeshAgent.enabled = true;
                 isOnBoat = false;
+                IsOnBoat = false;
                 myRigidBody.useGravity = false;
                 myRigidBody.velocity = Vector3.zero;
                 return;

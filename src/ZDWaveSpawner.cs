@@ -108,8 +108,8 @@ public class ZDWaveSpawner : MonoBehaviour
                 break;
             }
 
-            GameObject zombie = ZombieFactory.Create(zombieTypes[currentSpawnCount], GetRandomSpawnPosition(), transform.rotation);
-            zombie.name = string.Format("{0}-{1}", zombieTypes[currentSpawnCount].ToString(), ZombieData.Instance.CurrentSpawnedGameObjects);
+            GameObject zombie = ZombieFactory.Create(zombieTypes[i], GetRandomSpawnPosition(), transform.rotation);
+            zombie.name = string.Format("{0}-{1}", zombieTypes[i].ToString(), ZombieData.Instance.CurrentSpawnedGameObjects);
 
             ZombieData.Instance.CurrentSpawnedGameObjects++;
             // This path also adds to CurrentZombies.

@@ -1,4 +1,4 @@
-// Stand-in for Unity's BoxCollider (engine not rebuilt): axis-aligned, not rotated or scaled.
+// Stand-in for Unity's BoxCollider (engine not rebuilt): axis-aligned, not rotated; scaled by its transform.
 namespace UnityEngine
 {
     public class BoxCollider : Collider
@@ -6,7 +6,7 @@ namespace UnityEngine
         public Vector3 center;
         public Vector3 size = new Vector3(1f, 1f, 1f);
 
-        internal override Vector3 HalfExtents { get { return size * 0.5f; } }
-        internal override Vector3 Center { get { return transform.position + center; } }
+        internal override Vector3 HalfExtents { get { return Transform.Scaled(size * 0.5f, transform.lossyScale); } }
+        internal override Vector3 Center { get { return transform.position + Transform.Scaled(center, transform.lossyScale); } }
     }
 }

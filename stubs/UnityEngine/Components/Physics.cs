@@ -7,6 +7,14 @@ namespace UnityEngine
     {
         const int DefaultRaycastLayers = ~(1 << 2);
         static Dictionary<(Collider, Collider), bool> contacts = new Dictionary<(Collider, Collider), bool>();
+        static readonly HashSet<(int, int)> ignored = new HashSet<(int, int)>();
+
+        // The project's layer collision matrix (set by the host): colliders on these layers never meet.
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            if (ignore) { ignored.Add((layer1, layer2)); ignored.Add((layer2, layer1)); }
+            else { ignored.Remove((layer1, layer2)); ignored.Remove((layer2, layer1)); }
+        }
 
         // One physics step (called by Engine.Step): integrate velocities, then Enter/Stay/Exit for touching pairs.
         public static void Simulate(float step)
@@ -18,7 +26,10 @@ namespace UnityEngine
             int n = all.Count;
             var body = new Rigidbody[n];
             var center = new Vector3[n];
-            for (int i = 0; i < n; i++) { body[i] = all[i].Body; center[i] = all[i].Center; }
+            var ext = new Vector3[n];
+            var rad = new float[n];
+            var layer = new int[n];
+            for (int i = 0; i < n; i++) { body[i] = all[i].Body; center[i] = all[i].Center; ext[i] = all[i].HalfExtents; rad[i] = all[i].Radius; layer[i] = all[i].gameObject.layer; }
             var now = new Dictionary<(Collider, Collider), bool>();
             var touching = new List<(Collider, Collider, bool, bool)>();
             for (int i = 0; i < n; i++)
@@ -26,10 +37,10 @@ namespace UnityEngine
                 {
                     Collider a = all[i], b = all[j];
                     Rigidbody ra = body[i], rb = body[j];
-                    if (ra != null && ra == rb) continue;
+                    if (ra != null && ra == rb || ignored.Contains((layer[i], layer[j]))) continue;
                     bool trigger = a.isTrigger || b.isTrigger;
                     if (trigger ? ra == null && rb == null : (ra == null || ra.isKinematic) && (rb == null || rb.isKinematic)) continue;
-                    if (Collider.Gap(center[i], a.HalfExtents + b.HalfExtents, center[j], a.Radius + b.Radius) > 0f) continue;
+                    if (Collider.Gap(center[i], ext[i] + ext[j], center[j], rad[i] + rad[j]) > 0f) continue;
                     now[(a, b)] = trigger;
                     touching.Add((a, b, trigger, Same(contacts, a, b, trigger)));
                 }

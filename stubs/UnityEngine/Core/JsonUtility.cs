@@ -17,6 +17,12 @@ namespace UnityEngine
                 return list;
             }
 
+            // Like Unity, a script's own enumerable type is still written by its fields, not as a list.
+            protected override JsonContract CreateContract(System.Type t)
+            {
+                return !t.IsArray && t.Assembly == typeof(JsonUtility).Assembly && typeof(System.Collections.IEnumerable).IsAssignableFrom(t) ? CreateObjectContract(t) : base.CreateContract(t);
+            }
+
             protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization ms)
             {
                 JsonProperty p = base.CreateProperty(member, ms);

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Transform (engine not rebuilt): local position/rotation under a parent, no scale.
+// Stand-in for Unity's Transform (engine not rebuilt): local position/rotation under a parent; the scale only sizes box colliders.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -10,6 +10,10 @@ namespace UnityEngine
 
         public Vector3 localPosition { get; set; }
         public Quaternion localRotation { get; set; } = Quaternion.identity;
+        public Vector3 localScale { get; set; } = new Vector3(1f, 1f, 1f);
+        public Vector3 lossyScale { get { return parentTr == null ? localScale : Scaled(parentTr.lossyScale, localScale); } }
+
+        internal static Vector3 Scaled(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 
         public Vector3 position
         {

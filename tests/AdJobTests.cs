@@ -1,0 +1,189 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Oculus.Platform;
+using Oculus.Platform.Models;
+using TortaZa;
+using UnityEngine;
+using Xunit;
+
+// J20 and J21: ads against the ad server stand-in (in-process, on a free loopback port) and the
+// store against the billing stand-in, driven through the host's menu scene and commands.
+public class AdJobTests
+{
+    static int FreePort()
+    {
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        return port;
+    }
+
+    static AdServer Server()
+    {
+        return new AdServer(FreePort(), File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "campaigns.json")));
+    }
+
+    // From the splash to the menu, the ad code pointed at url (as the host's --ad-server does).
+    static HostSession Start(string url, string dataDir)
+    {
+        HostSession h = new HostSession("Splash", s => s.SetBool("ShowTutorial", false), dataDir);
+        GameHost.AdServerUrl = url;
+        h.Do("wait 16");
+        Assert.Equal(GameScenes.MainMenu, GameHost.SceneName);
+        return h;
+    }
+
+    static string NewDataDir()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "ads-test-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Path.Combine(dir, VARSSv2.subdirectory));
+        return dir;
+    }
+
+    // The server answers in real time: the game runs on until it is seen.
+    static void Until(HostSession h, Func<bool> seen)
+    {
+        Stopwatch clock = Stopwatch.StartNew();
+        while (!seen())
+        {
+            Assert.True(clock.ElapsedMilliseconds < 10000, "timed out; output:\n" + h.Output);
+            h.Do("wait 0.05");
+            Thread.Sleep(2);
+        }
+    }
+
+    // A bunker defence round in the desert that ends with that much cash earned (five civilians lost).
+    static void PlayToGameOver(HostSession h, int cash)
+    {
+        if (GameHost.SceneName != GameScenes.Desert)
+            h.Do("click MissionButton", "wait 1.2", "click BunkerDefenseButton", "wait 1.2", "click DesertButton");
+        Until(h, () => GameHost.SceneName == GameScenes.Desert && Gameplay.Instance != null);
+        h.Do("wait 1");
+        Gameplay.Instance.ZombieCash = cash;
+        ZombieData.Instance.CurrentAmountOfCivisKilled = ZombieData.Instance.MaxAmountOfCivisKilled;
+        Gameplay.Instance.StartCoroutine("CheckForGameOver");
+        h.Do("wait 1.5");
+        Assert.NotNull(h.Find("GameOverScreen"));
+    }
+
+    // The ad in the theater: countdown, the back button refused until it ends, then the game view back.
+    static void WatchAd(HostSession h, AdServer server, string countdownStart)
+    {
+        int shown = h.Output.Split("Tracking: Start").Length;
+        Until(h, () => h.Output.Split("Tracking: Start").Length > shown);
+        Assert.Null(Camera.main);
+        Assert.Equal(countdownStart, h.Text("TheaterCamera/Countdown"));
+        h.Do("wait 2", "click BackToGame", "wait 0.5");
+        Assert.NotNull(h.Find("TheaterCamera"));
+        h.Do("wait 8.5");
+        Assert.Equal("0", h.Text("TheaterCamera/Countdown"));
+        h.Do("click BackToGame", "wait 2.5");
+        Assert.Null(h.Find("TheaterCamera"));
+        Assert.Equal("EndGameCamera", Camera.main.name);
+        string session = " -> 200 sessionID=" + LucidAds.instance.adMachine.GetSessionID() + " campaignID=" + LucidAds.instance.adMachine.nextAdToPlay.id + " viewerID=0";
+        foreach (string report in new[] { "/api/ad/play", "/ad/play/firstQ", "/ad/play/midP", "/ad/play/thirdQ", "/ad/play/complete", "/api/ad/close" })
+            Until(h, () => h.Output.Contains("AD SERVER: POST " + report + session));
+        Assert.Matches("/api/ad/close .* eyeTrackingData=2[0-9] samples", h.Output);
+    }
+
+    [Fact]
+    public void J20_GameOverAdsRewardedThenPacedSkipThenPlayed()
+    {
+        using (AdServer server = Server())
+        using (HostSession h = Start(server.Url, NewDataDir()))
+        {
+            Until(h, () => LucidAds.instance.IsInitialized());
+            PlayToGameOver(h, 5);
+            h.Do("click DoubleEarningsButton");
+            WatchAd(h, server, "8");
+            Assert.Equal(8, Gameplay.Instance.ZombieCash);
+            Assert.Null(h.Find("DoubleEarningsButton"));
+
+            // firstAdPlay 1: the first ordinary request is skipped and the button acts at once.
+            h.Do("click PlayAgainButton");
+            Until(h, () => h.Output.Contains("AD SERVER: POST /api/ad/skip -> 200 sessionID=" + LucidAds.instance.adMachine.GetSessionID()));
+            Assert.Equal(8, ZombieSaveManager.Instance.Currency);
+            PlayToGameOver(h, 0);
+            h.Do("click MenuButton");
+            WatchAd(h, server, "5");
+            Until(h, () => GameHost.SceneName == GameScenes.MainMenu);
+        }
+    }
+
+    [Fact]
+    public void J20_LaunchDownloadsVideosDeletesStaleOneAndReportsBillboardHover()
+    {
+        string dir = NewDataDir();
+        File.WriteAllText(Path.Combine(dir, "VARSSv2", "old-campaign.mp4"), "stale");
+        using (AdServer server = Server())
+        using (HostSession h = Start(server.Url, dir))
+        {
+            Until(h, () => LucidAds.instance.IsInitialized() && Array.TrueForAll(LucidAds.instance.GetSessionEntries(), e => e.isDownloaded));
+            Assert.Contains("AD SERVER: POST /api/launch -> 200 appID=" + MenuAds.AppID + " viewerID=0", h.Output);
+            foreach (VARSSv2EntryData entry in LucidAds.instance.GetSessionEntries())
+                Assert.Equal(AdServer.VideoBytes, new FileInfo(entry.GetVarssFileLocation()).Length);
+            Assert.False(File.Exists(Path.Combine(dir, "VARSSv2", "old-campaign.mp4")));
+            string saved = File.ReadAllText(Path.Combine(dir, "VARSSv2", "VARSS.json"));
+            Assert.Contains("jeep-tour-360", saved);
+            Assert.Contains("energy-drink-2d", saved);
+
+            Until(h, () => h.Find("BillboardImage") != null);
+            h.Do("gaze Billboard", "wait 1", "gaze");
+            Until(h, () => h.Output.Contains("AD SERVER: POST /api/hover -> 200 sessionID="
+                + LucidAds.instance.adMachine.GetSessionID() + " campaignID=" + MenuAds.BillboardCampaign));
+        }
+    }
+
+    [Fact]
+    public void J20_WithoutServerCachedListIsUsedAndAdsStayOff()
+    {
+        string dir = NewDataDir();
+        JSONWrapperVARSSEntries cached = new JSONWrapperVARSSEntries(2);
+        cached[0] = new VARSSv2EntryData { id = "jeep-tour-360", videoURL = "http://127.0.0.1:1/videos/jeep-tour-360.mp4", adType = VARSSv2EntryData.VARSSADUnitType.Standard360, displayRate = 5 };
+        cached[1] = new VARSSv2EntryData { id = "energy-drink-2d", videoURL = "http://127.0.0.1:1/videos/energy-drink-2d.mp4", displayRate = 5 };
+        File.WriteAllText(Path.Combine(dir, "VARSSv2", "VARSS.json"), JsonUtility.ToJson(cached));
+        File.WriteAllText(Path.Combine(dir, "VARSSv2", "jeep-tour-360.mp4"), "cached");
+        using (HostSession h = Start("http://127.0.0.1:" + FreePort() + "/", dir))
+        {
+            Until(h, () => h.Output.Contains("ERROR: Failed to reach VARSS Server") && LucidAds.instance.GetSessionEntries() != null);
+            VARSSv2EntryData[] entries = LucidAds.instance.GetSessionEntries();
+            Assert.Equal(new[] { true, false }, Array.ConvertAll(entries, e => e.isDownloaded));
+            Assert.False(LucidAds.instance.IsInitialized());
+            Assert.Null(h.Find("BillboardImage"));
+            PlayToGameOver(h, 5);
+            Assert.Null(h.Find("DoubleEarningsButton"));
+            h.Do("click MenuButton", "wait 1.5");
+            Assert.Equal(GameScenes.MainMenu, GameHost.SceneName);
+            Assert.Equal(5, ZombieSaveManager.Instance.Currency);
+        }
+    }
+
+    [Fact]
+    public void J21_StoreListsProductsForSkusAndAnswersUnpaidWhileItsPanelIsOpen()
+    {
+        using (HostSession h = new HostSession())
+        {
+            LSOvrIapController store = UnityEngine.Object.FindObjectOfType<MenuScreen>().iapPanel.GetComponent<LSOvrIapController>();
+            ProductList products = null;
+            Message<Purchase> purchase = null;
+            Message consumed = null;
+            store.GetProducts(m => products = m.Data);
+            h.Do("wait 1");
+            Assert.Null(products);
+
+            h.Do("click UpgradeButton", "wait 1.2", "click GetCashButton", "wait 0.1");
+            Assert.Equal(MenuAds.Skus, products.ConvertAll(p => p.Sku));
+            store.AttemptPurchase(MenuAds.Skus[1], m => purchase = m);
+            store.ConsumePurchase(MenuAds.Skus[1], m => consumed = m);
+            h.Do("wait 0.1");
+            Assert.True(purchase.IsError);
+            Assert.Null(purchase.Data);
+            Assert.True(consumed.IsError);
+        }
+    }
+}

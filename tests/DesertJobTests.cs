@@ -1,0 +1,234 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// J8, J12, J13, J17 (bunker defence) and J22: desert rounds through the host's scenes and commands.
+public class DesertJobTests
+{
+    // SpawnController shuffles its zones with its own generator: seeded like Unity's.
+    static void Seed()
+    {
+        typeof(SpawnController).GetField("random", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new System.Random(1));
+    }
+
+    static HostSession Desert(Action<ZombieSaveManager> save = null)
+    {
+        HostSession h = new HostSession(GameScenes.Desert, save);
+        Seed();
+        return h;
+    }
+
+    static void Guns(ZombieSaveManager s)
+    {
+        s.SetBool("S_CAL_GUNUnlocked", true);
+        s.SetBool("L_CAL_GUNUnlocked", true);
+    }
+
+    static int Count(HostSession h, string line)
+    {
+        return h.Output.Split('\n').Count(l => l.Trim() == line);
+    }
+
+    static int Alive<T>() where T : CharacterNavAgent
+    {
+        return UnityEngine.Object.FindObjectsOfType<T>().Count(a => a.IsAlive);
+    }
+
+    static ZombieData Data { get { return ZombieData.Instance; } }
+
+    [Fact]
+    public void J8_LevelPickLoadsADesertRound()
+    {
+        using (HostSession h = new HostSession())
+        {
+            Seed();
+            h.Do("wait 1", "click MissionButton", "wait 1.2", "click BunkerDefenseButton", "wait 1.2", "click DesertButton", "wait 0.6", "click ContinueButton", "wait 3");
+            Assert.Equal(GameScenes.Desert, GameHost.SceneName);
+            Assert.Equal(Gameplay.eGameMode.BUNKER_DEFENSE, Gameplay.Instance.GameMode);
+            Assert.True(Alive<Civilian>() > 0);
+            Assert.Equal(40, Alive<Zombie>());
+            h.Do("swipe left");
+            Assert.Equal("30MM", h.Text("ZoomHUD/WeaponName"));
+        }
+    }
+
+    [Fact]
+    public void J12_CiviliansSavedOrKilledWarningAndFiveLostEndRound()
+    {
+        using (HostSession h = Desert(Guns))
+        {
+            h.Do("wait 1");
+            Assert.True(Alive<Civilian>() > 0);
+            Assert.Null(h.Find("HUD/ZombieWarning"));
+            h.Do("wait 20");
+            Assert.NotNull(h.Find("HUD/ZombieWarning"));
+            Assert.Equal(1, Count(h, "SOUND: ZombieProximityAlarm"));
+            h.Do("wait 15");
+            Assert.True(Data.CivisSaved > 0);
+            Assert.Equal(25 * Data.CivisSaved, Gameplay.Instance.ZombieCash);
+            Assert.Contains("SOUND: Scream", h.Output);
+            Assert.Equal(0, Data.CurrentAmountOfCivisKilled);
+
+            h.Do("swipe left");
+            for (int shot = 0; shot < 12 && Data.CurrentAmountOfCivisKilled < 5; shot++)
+                h.Do("look Civilian(Clone)", "tap", "wait 2.5");
+            Assert.Equal(5, Data.CurrentAmountOfCivisKilled);
+            Assert.True(Gameplay.Instance.IsGameOver);
+            h.Do("wait 1.5");
+            Assert.NotNull(h.Find("GameOverScreen"));
+            Assert.Null(h.Find("Main Camera"));
+            Assert.Equal(2, ZombieSaveManager.Instance.GetGameplayDifficulty());
+        }
+    }
+
+    [Fact]
+    public void J13_SwipesCycleUnlockedGunsTapsFireBlastsKillPayOverheatReload()
+    {
+        using (HostSession h = Desert(Guns))
+        {
+            h.Do("wait 2", "tap");
+            Assert.DoesNotContain("SOUND: Fire", h.Output);
+            h.Do("swipe left");
+            Assert.Equal(Gameplay.State.FORTY_MM, Gameplay.Instance.CurrentFireState);
+            Assert.Equal("60%", h.Text("ZoomHUD/ZoomValue"));
+            h.Do("key Space");
+            Assert.Equal("30MM", h.Text("ZoomHUD/WeaponName"));
+            Assert.Equal("100%", h.Text("ZoomHUD/ZoomValue"));
+            h.Do("swipe left");
+            Assert.Null(h.Find("ZoomHUD"));
+            h.Do("key UpArrow", "swipe right");
+            Assert.Equal("50MM", h.Text("ZoomHUD/WeaponName"));
+
+            h.Do("look NORMAL-0", "tap", "wait 1");
+            Assert.True(Data.ZombiesKilled > 0);
+            Assert.Equal(2 * Data.ZombiesKilled, Gameplay.Instance.ZombieCash);
+            Assert.NotNull(h.Find("ZoomHUD/WalkerHit"));
+
+            h.Do("tap", "wait 0.6", "tap", "wait 0.6", "tap", "wait 0.6", "tap");
+            Assert.Equal(4, Count(h, "SOUND: Fire50MM"));
+            h.Do("wait 1.2", "tap");
+            Assert.Equal(5, Count(h, "SOUND: Fire50MM"));
+
+            h.Do("swipe left", "hold 3");
+            Assert.StartsWith("30MMCoolDown", h.Find("30MMCrosshair").GetComponent<Image>().sprite.name);
+            int fired = Count(h, "SOUND: Fire30MM");
+            Assert.InRange(fired, 6, 8);
+            h.Do("wait 1", "tap");
+            Assert.Equal(fired, Count(h, "SOUND: Fire30MM"));
+            h.Do("wait 1.5", "tap");
+            Assert.Equal(fired + 1, Count(h, "SOUND: Fire30MM"));
+
+            h.Do("swipe right", "wait 1.5", "look Civilian(Clone)", "tap", "wait 1.5");
+            Assert.True(Data.CurrentAmountOfCivisKilled >= 1);
+            Assert.Contains("SOUND: CiviKilled", h.Output);
+        }
+    }
+
+    // Four civilians already lost: shooting a fifth ends the round.
+    static void LoseRound(HostSession h)
+    {
+        Data.CurrentAmountOfCivisKilled = 4;
+        h.Do("swipe left", "look Civilian(Clone)", "tap", "wait 2.5");
+        Assert.NotNull(h.Find("GameOverScreen"));
+    }
+
+    [Fact]
+    public void J17_GameOverCountsUpAndPlayAgainOrMenuClaimTheCash()
+    {
+        using (HostSession h = Desert(s => { Guns(s); s.UpdateCurrency(100); }))
+        {
+            h.Do("wait 1", "swipe left", "look NORMAL-0", "tap", "wait 1", "swipe right");
+            int killed = Data.ZombiesKilled, cash = Gameplay.Instance.ZombieCash;
+            Assert.True(killed > 0);
+            LoseRound(h);
+            cash = Gameplay.Instance.ZombieCash;
+            killed = Data.ZombiesKilled;
+            h.Do("wait 5");
+            Assert.Equal(killed.ToString(), h.Text("GameOverScreen/ZombiesKilled"));
+            Assert.Equal("0", h.Text("GameOverScreen/HumansSaved"));
+            Assert.Equal("$ " + cash, h.Text("GameOverScreen/Coins"));
+            Assert.Equal("0:0" + (int)Data.ElapsedTime, h.Text("GameOverScreen/Time"));
+            Assert.Equal((100 + cash).ToString(), h.Text("GameOverScreen/TotalCoins"));
+            Assert.Null(h.Find("DoubleEarningsButton"));
+            Assert.Null(h.Find("ContinueButton"));
+            Assert.Null(h.Find("WavesReached"));
+
+            h.Do("click PlayAgainButton");
+            Assert.Equal(100 + cash, h.Saved().Currency);
+            Assert.True(h.Saved().GetBool("HasPlayedRound", false));
+            h.Do("click MenuButton", "wait 1.5");
+            Assert.Equal(2, GameHost.SceneLoads);
+            Assert.Equal(GameScenes.Desert, GameHost.SceneName);
+
+            Seed();
+            h.Do("wait 1");
+            LoseRound(h);
+            int second = Gameplay.Instance.ZombieCash;
+            h.Do("click MenuButton", "wait 1.5");
+            Assert.Equal(GameScenes.MainMenu, GameHost.SceneName);
+            Assert.Equal(100 + cash + second, ZombieSaveManager.Instance.Currency);
+        }
+    }
+
+    [Fact]
+    public void J22_InputRules()
+    {
+        using (HostSession h = Desert())
+        {
+            int taps = 0, forward = 0, back = 0, down = 0, overridden = 0;
+            InputManager.InputDelegate tap = () => taps++, fw = () => forward++, bw = () => back++, dn = () => down++, ov = () => overridden++;
+            InputManager.SingleTapEvent += tap;
+            InputManager.SwipeForwardEvent += fw;
+            InputManager.SwipeBackwardEvent += bw;
+            InputManager.SwipeDownEvent += dn;
+            try
+            {
+                InputManager input = InputManager.Instance;
+                h.Do("wait 0.1", "tap");
+                Assert.Equal(1, taps);
+                h.Do("hold 0.4");
+                Assert.Equal(2, taps);
+                h.Do("hold 1");
+                Assert.Equal(2 + 26 + 1, taps);
+                Input.SetButton("Fire1", true);
+                h.Do("wait 0.1");
+                Input.mousePosition = new Vector3(150, 0, 0);
+                Input.SetButton("Fire1", false);
+                h.Do("wait 0.1");
+                Assert.Equal(29, taps);
+                Input.mousePosition = Vector3.zero;
+
+                h.Do("key Space", "key Backspace", "key DownArrow", "swipe left", "swipe right", "swipe down", "swipe up");
+                Assert.Equal(new[] { 2, 2, 2 }, new[] { forward, back, down });
+
+                input.LockControls();
+                h.Do("swipe left", "swipe down", "key Space");
+                Assert.Equal(new[] { 3, 2 }, new[] { forward, down });
+                input.UnlockControls();
+                input.AllowSwipeFW = false;
+                input.AllowSwipeBW = false;
+                h.Do("swipe left", "swipe right", "key Backspace");
+                Assert.Equal(new[] { 3, 3 }, new[] { forward, back });
+                input.AllowTap = false;
+                h.Do("tap");
+                Assert.Equal(29, taps);
+
+                input.AllowTap = true;
+                InputManager.OverrideTapEvent += ov;
+                h.Do("tap");
+                Assert.Equal(new[] { 29, 1 }, new[] { taps, overridden });
+            }
+            finally
+            {
+                InputManager.SingleTapEvent -= tap;
+                InputManager.SwipeForwardEvent -= fw;
+                InputManager.SwipeBackwardEvent -= bw;
+                InputManager.SwipeDownEvent -= dn;
+                InputManager.OverrideTapEvent -= ov;
+            }
+        }
+    }
+}
