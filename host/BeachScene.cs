@@ -15,12 +15,12 @@ public static class BeachScene
     static void Build()
     {
         DesertScene.Ground("BeachSand");
-        SceneKit.Make("Sea", null, new Vector3(0, 0, 120)).AddComponent<Renderer>();
+        SceneKit.Make("Sea", null, new Vector3(0, 0, 100)).AddComponent<Renderer>();
         Gameplay gameplay = DesertScene.Player("BeachAmbience");
         GameObject.Find("TutorialManager").SetActive(false);
         DesertScene.Managers();
         DesertScene.BunkerSite(Vector3.zero);
-        SpawnController spawns = DesertScene.Spawns(DesertScene.Ring(16, 50f, 0f).Where(p => p.z < 20f).ToArray(), DesertScene.Ring(4, 25f, 45f), 6);
+        SpawnController spawns = DesertScene.Spawns(DesertScene.Ring(8, 32f, 22.5f, 6f).Where(p => p.z < 10f).ToArray(), DesertScene.Ring(4, 20f, 45f), 6);
         gameplay.spawnController = spawns;
 
         BoatSpawner boats = SceneKit.Make<BoatSpawner>("BoatSpawner");
@@ -32,9 +32,9 @@ public static class BeachScene
         for (int i = 0; i < zones.Length; i++)
         {
             zones[i] = SceneKit.Make<BoatSpawnZone>("BoatZone" + i, boats.gameObject);
-            zones[i].transform.position = new Vector3(30 * i - 30, 0, 90);
+            zones[i].transform.position = new Vector3(30 * i - 30, 0, 75);
             zones[i].transform.rotation = Quaternion.LookRotation(-Vector3.forward, Vector3.up);
-            SceneKit.Set(zones[i], "targetDestination", SceneKit.Make("BoatTarget" + i, null, new Vector3(30 * i - 30, 0, 45)));
+            SceneKit.Set(zones[i], "targetDestination", SceneKit.Make("BoatTarget" + i, null, new Vector3(30 * i - 30, 0, 30)));
         }
         SceneKit.Set(boats, "boatZones", zones);
         spawns.boatSpawner = boats;

@@ -1,6 +1,6 @@
 // The Desert scene (GameScenes.Desert): the bunker at the origin on the desert floor, the gunship
-// circling 60 m over it with the player's cameras and HUD, the managers and pools, and a ring of
-// spawn zones 50 m out. The parts are public: other levels build the same pieces.
+// circling 60 m over it with the player's cameras and HUD, the managers and pools, five sites of
+// two spawn zones 32 m out. The parts are public: other levels build the same pieces.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -10,9 +10,9 @@ public static class DesertScene
 {
     public const float Height = 60f;
 
-    // Also the project's settings the level needs: the civilian sensors' layer and the collision
-    // matrix (a kind's own attack triggers never meet its kind, zombie sensors (Ignore Raycast) meet
-    // no sensors, civilian sensors only civilians, bullets never meet bullets).
+    // Also the project settings the levels need: the civilian sensors' layer and the collision matrix
+    // (attack triggers never meet their own kind, zombie sensors (Ignore Raycast) meet no sensors,
+    // civilian sensors meet civilians only, bullets never meet bullets).
     public static void Register()
     {
         LayerMask.Define(LevelPrefabs.CivilianSensors, "CivilianSensor");
@@ -31,7 +31,8 @@ public static class DesertScene
         Gameplay gameplay = Player("DesertAmbience");
         Managers();
         BunkerSite(Vector3.zero);
-        gameplay.spawnController = Spawns(Ring(5, 32f, 0f, 6f), Ring(4, 20f, 36f), 6);
+        GameEffects.Build(new Vector3(8, 0, 6));
+        gameplay.spawnController = Spawns(Ring(5, 32f, 0f, 6f), Ring(5, 24f, 36f)[..4], 6);
     }
 
     // Sites evenly round the bunker, radius out; with a spread, two zones a site, that far either side.
@@ -229,7 +230,7 @@ public static class DesertScene
         BoxCollider end = nav.AddComponent<BoxCollider>();
         end.isTrigger = true;
         end.center = new Vector3(0, 1, 0);
-        end.size = new Vector3(6, 2, 6);
+        end.size = new Vector3(4, 2, 4);
         nav.AddComponent<BunkerEndDetector>();
 
         BunkerDetection detection = SceneKit.Make<BunkerDetection>("BunkerDetection");

@@ -177,7 +177,7 @@ public static class GameHost
     public static GameObject FindActive(string path)
     {
         foreach (GameObject go in Engine.AllGameObjects)
-            if (go.activeInHierarchy && (go.name == path || PathOf(go).EndsWith("/" + path)))
+            if (go.activeInHierarchy && ("/" + PathOf(go)).EndsWith("/" + path))
                 return go;
         return null;
     }
@@ -193,11 +193,21 @@ public static class GameHost
     // Turns the head (the main camera) to yaw and pitch in degrees.
     public static void Turn(float yaw, float pitch)
     {
+        if (Camera.main == null)
+        {
+            Console.Out.WriteLine("no main camera");
+            return;
+        }
         Camera.main.transform.localEulerAngles = new Vector3(pitch, yaw, 0);
     }
 
     public static void LookAt(Vector3 point)
     {
+        if (Camera.main == null)
+        {
+            Turn(0, 0);
+            return;
+        }
         Vector3 d = point - Camera.main.transform.position;
         float yaw = (float)(Math.Atan2(d.x, d.z) * 180 / Math.PI);
         float pitch = (float)(-Math.Atan2(d.y, Math.Sqrt(d.x * d.x + d.z * d.z)) * 180 / Math.PI);

@@ -18,8 +18,8 @@ public static class LevelPrefabs
         return m;
     }
 
-    // Body: kinematic rigidbody, box collider from the feet up, nav agent; model child with the
-    // animator and its events helper; a health readout over the head.
+    // Body: kinematic rigidbody (a civilian's is made dynamic), box collider from the feet up, nav agent;
+    // model child with the animator and its events helper; a health readout over the head.
     static GameObject Character(string name, string tag, int layer, CharacterNavAgent agent, int hp, float speed, float variance)
     {
         GameObject go = agent.gameObject;
@@ -105,7 +105,11 @@ public static class LevelPrefabs
     public static GameObject Civilian(params AudioClip[] screams)
     {
         Civilian c = SceneKit.Make<Civilian>("Civilian");
-        Character("Civilian", "Civilian", Civilians, c, 1, 1f, 0.1f);
+        Character("Civilian", "Civilian", Civilians, c, 1, 1.3f, 0.1f);
+        // A dynamic body under gravity: Civilian turns gravity off and zeroes its velocity on landing.
+        Rigidbody body = c.GetComponent<Rigidbody>();
+        body.isKinematic = false;
+        body.useGravity = true;
         c.meshRend = c.GetComponentInChildren<SkinnedMeshRenderer>();
         c.meshRend.sharedMaterial = Paint("CivilianWarm", new Color(1f, 0.8f, 0.6f));
         HeatDropMaterial heat = c.gameObject.AddComponent<HeatDropMaterial>();

@@ -28,7 +28,7 @@ public class MiniClusterBombBullet : Bullet
 		if(timeAlive < 1.75f)
 		{
 			speed = 10f;
-			velocity = Vector3.zero;
+			GetComponent<Rigidbody>().velocity = Vector3.zero;
 		}
 	}
 

@@ -40,6 +40,7 @@ public class Zombie : CharacterNavAgent
 	{
 		base.OnEnable ();
         nearestNeighborCount = 0;
+        neighbors.Clear();
 	}
 
 	/// <summary>

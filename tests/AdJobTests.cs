@@ -72,7 +72,7 @@ public class AdJobTests
     }
 
     // The ad in the theater: countdown, the back button refused until it ends, then the game view back.
-    static void WatchAd(HostSession h, AdServer server, string countdownStart)
+    static void WatchAd(HostSession h, string countdownStart)
     {
         int shown = h.Output.Split("Tracking: Start").Length;
         Until(h, () => h.Output.Split("Tracking: Start").Length > shown);
@@ -100,7 +100,7 @@ public class AdJobTests
             Until(h, () => LucidAds.instance.IsInitialized());
             PlayToGameOver(h, 5);
             h.Do("click DoubleEarningsButton");
-            WatchAd(h, server, "8");
+            WatchAd(h, "8");
             Assert.Equal(8, Gameplay.Instance.ZombieCash);
             Assert.Null(h.Find("DoubleEarningsButton"));
 
@@ -110,7 +110,7 @@ public class AdJobTests
             Assert.Equal(8, ZombieSaveManager.Instance.Currency);
             PlayToGameOver(h, 0);
             h.Do("click MenuButton");
-            WatchAd(h, server, "5");
+            WatchAd(h, "5");
             Until(h, () => GameHost.SceneName == GameScenes.MainMenu);
         }
     }

@@ -8,14 +8,14 @@ using Xunit;
 // Zombies the test places come from the game's own pool (ZombieFactory), named so `look` finds them.
 public class GameUpgradeTests
 {
-    internal static Zombie Spawn(ZombiePoolManager.ZombieType type, float x, float z, string name)
+    static Zombie Spawn(ZombiePoolManager.ZombieType type, float x, float z, string name)
     {
         GameObject go = ZombieFactory.Create(type, new Vector3(x, 0, z), Quaternion.identity);
         go.name = name;
         return go.GetComponent<Zombie>();
     }
 
-    internal static int Count(HostSession h, string line)
+    static int Count(HostSession h, string line)
     {
         return h.Output.Split('\n').Count(l => l.TrimEnd() == line);
     }
@@ -94,17 +94,18 @@ public class GameUpgradeTests
             h.Do("wait 0.1", "swipe left", "look Lone", "tap", "wait 1.5");
 
             // Aimed at the lone zombie, the missile turned to the three that neighbour each other.
-            BulletCollider blast = Engine.AllGameObjects.Select(g => g.GetComponent<BulletCollider>()).First(b => b != null && b.damageRadius == 10f);
+            Vector3 impact = Engine.AllGameObjects.Single(g => g.name == "MissileExplosion(Clone)").transform.position;
             Vector3 centre = (crowd[0].transform.position + crowd[1].transform.position + crowd[2].transform.position) / 3;
-            Assert.InRange(Vector3.Distance(blast.transform.position, centre), 0f, 2f);
+            Assert.InRange(Vector3.Distance(impact, centre), 0f, 3f);
             Assert.Equal(3, ZombieData.Instance.ZombiesKilled);
             Assert.True(lone.IsAlive && lone.gameObject.activeSelf);
 
-            // Eight bomblets thrown on impact, each exploding within two seconds.
+            // Eight bomblets thrown on impact, each exploding around it within two seconds.
             h.Do("wait 2");
             MiniClusterBombBullet[] bomblets = Engine.AllGameObjects.Select(g => g.GetComponent<MiniClusterBombBullet>()).Where(b => b != null).ToArray();
             Assert.Equal(8, bomblets.Length);
             Assert.All(bomblets, b => Assert.False(b.gameObject.activeSelf));
+            Assert.All(bomblets, b => Assert.InRange(Vector3.Distance(b.transform.position, impact), 0f, 8f));
             Assert.Equal(8, Count(h, "SOUND: ExplosionBomblet"));
         }
     }

@@ -1,0 +1,165 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// J15, J16, J17 (survival) and J24: survival games picked from the menu, the desert tutorial and
+// the beach's boats, through the host's scenes and commands.
+public class SurvivalJobTests
+{
+    // Menu: survival, then the level's button; the wave table's running total starts afresh.
+    static HostSession Play(string button, Action<ZombieSaveManager> save = null)
+    {
+        typeof(SurvivalModeData).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        HostSession h = new HostSession(save: s => { s.SetBool("ShowTutorial", false); s.SetBool(GameScenes.Beach, true); if (save != null) save(s); });
+        h.Do("wait 1", "click MissionButton", "wait 1.2", "click SurvivalButton", "wait 1.2", "click " + button, "wait 1.5");
+        return h;
+    }
+
+    static T[] Alive<T>() where T : CharacterNavAgent
+    {
+        return UnityEngine.Object.FindObjectsOfType<T>().Where(a => a.IsAlive).ToArray();
+    }
+
+    static int Count(ZombiePoolManager.ZombieType type)
+    {
+        return Alive<Zombie>().Count(z => z.zombieType == type);
+    }
+
+    // With the 30mm: aims at a living one (civilians once ashore) and fires, until no more than
+    // leave are alive.
+    static void ShootAll<T>(HostSession h, int leave = 0) where T : CharacterNavAgent
+    {
+        if (Gameplay.Instance.CurrentFireState == Gameplay.State.WIDE)
+            h.Do("swipe left");
+        for (int i = 0; i < 300 && Alive<T>().Length > leave; i++)
+        {
+            T target = Alive<T>().FirstOrDefault(a => !(a is Civilian) || !((Civilian)(object)a).IsOnBoat);
+            if (target != null)
+                GameHost.LookAt(target.transform.position);
+            h.Do(target != null ? "tap" : "wait 0.1", "wait 0.4");
+        }
+    }
+
+    static void WaitFor(HostSession h, Func<bool> done, int seconds)
+    {
+        for (int i = 0; i < seconds && !done(); i++)
+            h.Do("wait 1");
+        Assert.True(done());
+    }
+
+    static string Banner(HostSession h) { return Gameplay.Instance.waveInfo.text; }
+
+    [Fact]
+    public void J15_WaveKindsFromTableRespawnersCiviliansAndNextWave()
+    {
+        using (HostSession h = Play("DesertResumeButton", s => { s.TutorialComplete(); s.SetBestSurvival(GameScenes.Desert, 1); }))
+        {
+            Assert.Equal(GameScenes.Desert, GameHost.SceneName);
+            Assert.Equal("Wave 2\nGet Ready.", Banner(h));
+            h.Do("wait 1");
+            Assert.Equal(12, Count(ZombiePoolManager.ZombieType.NORMAL));
+            Assert.Equal(3, Count(ZombiePoolManager.ZombieType.JUMPER));
+            ShootAll<Zombie>(h, 12);
+            h.Do("wait 3.5");
+            Assert.Equal(15, Alive<Zombie>().Length);
+            Assert.Empty(Alive<Civilian>());
+            h.Do("wait 7");
+            Assert.Equal(8, Alive<Civilian>().Length);
+            int killed = ZombieData.Instance.ZombiesKilled;
+            WaitFor(h, () => Banner(h) == "Refueling...", 90);
+            Assert.True(ZombieData.Instance.ZombiesKilled > killed);
+            Assert.True(SurvivalModeData.Instance.totalCivisSaved > 0);
+            h.Do("wait 8");
+            Assert.Equal("Wave 3\nGet Ready.", Banner(h));
+            Assert.Contains("TEXT WaveIntro/WaveInfo: Refueling...", h.Output);
+        }
+    }
+
+    [Fact]
+    public void J16_TutorialPracticeThenCiviliansNoneSavedRestartsSavedCompletes()
+    {
+        using (HostSession h = Play("DesertPlayButton"))
+        {
+            for (int round = 0; round < 2; round++)
+            {
+                Assert.True(ZDTutorialManager.TutorialActive);
+                Assert.False(Gameplay.Instance.waveIntroRoot.gameObject.activeSelf);
+                Assert.Equal(10, Count(ZombiePoolManager.ZombieType.NORMAL));
+                ShootAll<Zombie>(h);
+                h.Do("wait 3");
+                Assert.Equal("Protect the Civilians!", Banner(h));
+                h.Do("wait 11");
+                Assert.Equal(8, Alive<Civilian>().Length);
+                int loads = GameHost.SceneLoads;
+                if (round == 0)
+                    ShootAll<Civilian>(h);
+                WaitFor(h, () => GameHost.SceneLoads > loads, 60);
+                Assert.Equal(round == 1, h.Saved().HasCompletedTutorial());
+            }
+            Assert.False(ZDTutorialManager.TutorialActive);
+            Assert.Equal("Wave 1\nGet Ready.", Banner(h));
+        }
+    }
+
+    [Fact]
+    public void J17_SurvivalGameOverTotalsBestWaveContinueAndPlayAgain()
+    {
+        using (HostSession h = Play("BeachPlayButton"))
+        {
+            Assert.Equal(GameScenes.Beach, GameHost.SceneName);
+            WaitFor(h, () => Banner(h) == "Refueling...", 90);
+            int saved = SurvivalModeData.Instance.totalCivisSaved;
+            Assert.True(saved > 0);
+            WaitFor(h, () => Alive<Civilian>().Length > 0, 30);
+            ShootAll<Civilian>(h);
+            WaitFor(h, () => h.Find("GameOverScreen") != null, 10);
+            h.Do("wait 4");
+            Assert.Equal("WAVES COMPLETED: 1", h.Text("GameOverScreen/WavesReached"));
+            Assert.Equal(saved.ToString(), h.Text("GameOverScreen/HumansSaved"));
+            Assert.Equal(1, h.Saved().BestSurvival(GameScenes.Beach));
+            Assert.Equal(0, h.Saved().BestSurvival(GameScenes.Desert));
+            Assert.Null(h.Find("ContinueButton"));
+
+            UnityEngine.Object.FindObjectOfType<GameOverScreen>().OnContinueSurvival();
+            h.Do("wait 2");
+            Assert.Null(h.Find("GameOverScreen"));
+            Assert.False(Gameplay.Instance.IsGameOver);
+            Assert.Equal("Wave 2\nGet Ready.", Banner(h));
+            WaitFor(h, () => Alive<Civilian>().Length > 0, 30);
+            ShootAll<Civilian>(h);
+            WaitFor(h, () => h.Find("GameOverScreen") != null, 10);
+
+            int loads = GameHost.SceneLoads;
+            h.Do("click PlayAgainButton", "wait 3");
+            Assert.Equal(loads + 1, GameHost.SceneLoads);
+            Assert.Equal(1, Gameplay.START_WAVE);
+            Assert.Equal("Wave 2\nGet Ready.", Banner(h));
+        }
+    }
+
+    [Fact]
+    public void J24_BoatLandsCiviliansSailsBackAndItsZoneReopens()
+    {
+        using (HostSession h = new HostSession(GameScenes.Beach))
+        {
+            h.Do("wait 1");
+            Boat boat = UnityEngine.Object.FindObjectOfType<Boat>();
+            BoatSpawnZone zone = UnityEngine.Object.FindObjectsOfType<BoatSpawnZone>().Single(z => !z.IsOpen);
+            Civilian[] riders = boat.GetComponentsInChildren<Civilian>();
+            Assert.Equal(4, riders.Length);
+            Assert.All(riders, c => Assert.True(c.IsOnBoat));
+            WaitFor(h, () => riders.All(c => !c.IsOnBoat), 30);
+            Assert.All(riders, c => Assert.True(c.transform.position.z < 24f && c.transform.parent != boat.transform));
+            float z = riders[0].transform.position.z;
+            h.Do("wait 3");
+            Assert.True(riders[0].transform.position.z < z - 3f);
+            ShootAll<Zombie>(h, 30);
+            WaitFor(h, () => !boat.gameObject.activeSelf, 30);
+            Assert.True(zone.IsOpen);
+            WaitFor(h, () => UnityEngine.Object.FindObjectOfType<Boat>() != null, 30);
+            Assert.True(Time.time >= 30f);
+        }
+    }
+}
