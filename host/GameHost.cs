@@ -249,8 +249,8 @@ public static class GameHost
     }
 
     // Each visible Text whose value differs from the one last printed, at most once a game second.
-    // On a scene load the values are only noted.
-    static void PrintTexts(bool noteOnly)
+    // On a scene load every text counts as unprinted, so the first screen shows as it appears.
+    static void PrintTexts(bool sceneLoaded)
     {
         foreach (GameObject go in Engine.AllGameObjects)
         {
@@ -258,7 +258,12 @@ public static class GameHost
             if (text == null)
                 continue;
             string last;
-            if (noteOnly || !shownText.TryGetValue(text, out last))
+            if (sceneLoaded)
+            {
+                shownText[text] = string.Empty;
+                shownAt[text] = -1f;
+            }
+            if (!shownText.TryGetValue(text, out last))
             {
                 shownText[text] = text.text;
                 shownAt[text] = -1f;

@@ -35,7 +35,7 @@ public class SurvivalJobTests
             h.Do("swipe left");
         for (int i = 0; i < 300 && Alive<T>().Length > leave; i++)
         {
-            T target = Alive<T>().FirstOrDefault(a => !(a is Civilian) || !((Civilian)(object)a).IsOnBoat);
+            T target = Alive<T>().FirstOrDefault(a => !(a is Civilian c && c.IsOnBoat));
             if (target != null)
                 GameHost.LookAt(target.transform.position);
             h.Do(target != null ? "tap" : "wait 0.1", "wait 0.4");
@@ -49,7 +49,7 @@ public class SurvivalJobTests
         Assert.True(done());
     }
 
-    static string Banner(HostSession h) { return Gameplay.Instance.waveInfo.text; }
+    static string Banner { get { return Gameplay.Instance.waveInfo.text; } }
 
     [Fact]
     public void J15_WaveKindsFromTableRespawnersCiviliansAndNextWave()
@@ -57,7 +57,7 @@ public class SurvivalJobTests
         using (HostSession h = Play("DesertResumeButton", s => { s.TutorialComplete(); s.SetBestSurvival(GameScenes.Desert, 1); }))
         {
             Assert.Equal(GameScenes.Desert, GameHost.SceneName);
-            Assert.Equal("Wave 2\nGet Ready.", Banner(h));
+            Assert.Equal("Wave 2\nGet Ready.", Banner);
             h.Do("wait 1");
             Assert.Equal(12, Count(ZombiePoolManager.ZombieType.NORMAL));
             Assert.Equal(3, Count(ZombiePoolManager.ZombieType.JUMPER));
@@ -68,11 +68,11 @@ public class SurvivalJobTests
             h.Do("wait 7");
             Assert.Equal(8, Alive<Civilian>().Length);
             int killed = ZombieData.Instance.ZombiesKilled;
-            WaitFor(h, () => Banner(h) == "Refueling...", 90);
+            WaitFor(h, () => Banner == "Refueling...", 90);
             Assert.True(ZombieData.Instance.ZombiesKilled > killed);
             Assert.True(SurvivalModeData.Instance.totalCivisSaved > 0);
             h.Do("wait 8");
-            Assert.Equal("Wave 3\nGet Ready.", Banner(h));
+            Assert.Equal("Wave 3\nGet Ready.", Banner);
             Assert.Contains("TEXT WaveIntro/WaveInfo: Refueling...", h.Output);
         }
     }
@@ -89,7 +89,7 @@ public class SurvivalJobTests
                 Assert.Equal(10, Count(ZombiePoolManager.ZombieType.NORMAL));
                 ShootAll<Zombie>(h);
                 h.Do("wait 3");
-                Assert.Equal("Protect the Civilians!", Banner(h));
+                Assert.Equal("Protect the Civilians!", Banner);
                 h.Do("wait 11");
                 Assert.Equal(8, Alive<Civilian>().Length);
                 int loads = GameHost.SceneLoads;
@@ -99,7 +99,7 @@ public class SurvivalJobTests
                 Assert.Equal(round == 1, h.Saved().HasCompletedTutorial());
             }
             Assert.False(ZDTutorialManager.TutorialActive);
-            Assert.Equal("Wave 1\nGet Ready.", Banner(h));
+            Assert.Equal("Wave 1\nGet Ready.", Banner);
         }
     }
 
@@ -109,7 +109,7 @@ public class SurvivalJobTests
         using (HostSession h = Play("BeachPlayButton"))
         {
             Assert.Equal(GameScenes.Beach, GameHost.SceneName);
-            WaitFor(h, () => Banner(h) == "Refueling...", 90);
+            WaitFor(h, () => Banner == "Refueling...", 90);
             int saved = SurvivalModeData.Instance.totalCivisSaved;
             Assert.True(saved > 0);
             WaitFor(h, () => Alive<Civilian>().Length > 0, 30);
@@ -126,7 +126,7 @@ public class SurvivalJobTests
             h.Do("wait 2");
             Assert.Null(h.Find("GameOverScreen"));
             Assert.False(Gameplay.Instance.IsGameOver);
-            Assert.Equal("Wave 2\nGet Ready.", Banner(h));
+            Assert.Equal("Wave 2\nGet Ready.", Banner);
             WaitFor(h, () => Alive<Civilian>().Length > 0, 30);
             ShootAll<Civilian>(h);
             WaitFor(h, () => h.Find("GameOverScreen") != null, 10);
@@ -135,14 +135,14 @@ public class SurvivalJobTests
             h.Do("click PlayAgainButton", "wait 3");
             Assert.Equal(loads + 1, GameHost.SceneLoads);
             Assert.Equal(1, Gameplay.START_WAVE);
-            Assert.Equal("Wave 2\nGet Ready.", Banner(h));
+            Assert.Equal("Wave 2\nGet Ready.", Banner);
         }
     }
 
     [Fact]
     public void J24_BoatLandsCiviliansSailsBackAndItsZoneReopens()
     {
-        using (HostSession h = new HostSession(GameScenes.Beach))
+        using (HostSession h = new HostSession(GameScenes.Beach, s => s.SetBool("S_CAL_GUNUnlocked", true)))
         {
             h.Do("wait 1");
             Boat boat = UnityEngine.Object.FindObjectOfType<Boat>();

@@ -19,6 +19,7 @@ namespace UnityEngine
         readonly Dictionary<string, Clip> onSet = new Dictionary<string, Clip>(), onFalse = new Dictionary<string, Clip>();
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         Clip playing;
+        bool triggered;
         float t;
         int next;
 
@@ -45,12 +46,18 @@ namespace UnityEngine
             bool old;
             bools.TryGetValue(name, out old);
             bools[name] = value;
-            if (old == value) return;
+            // Like a state machine's one-shot state, a trigger's clip is not cut short by a bool.
+            if (old == value || (triggered && playing != null)) return;
             if (!value && playing != null && playing.parameter == name) playing = null;
             Begin(value ? onSet : onFalse, name);
         }
 
-        public void SetTrigger(string name) { Begin(onSet, name); }
+        public void SetTrigger(string name)
+        {
+            if (!onSet.ContainsKey(name)) return;
+            Begin(onSet, name);
+            triggered = true;
+        }
 
         public void Play(string stateName) { CurrentState = stateName; }
 
@@ -59,6 +66,7 @@ namespace UnityEngine
             Clip c;
             if (!clips.TryGetValue(name, out c)) return;
             playing = c;
+            triggered = false;
             t = 0f;
             next = 0;
         }
@@ -73,7 +81,14 @@ namespace UnityEngine
                 if (next < c.events.Length && c.events[next].time <= t) gameObject.SendMessage(c.events[next++].name);
                 else if (t < c.length) break;
                 else if (c.loop && bools.GetValueOrDefault(c.parameter) && c.length > 0f) { t -= c.length; next = 0; }
-                else playing = null;
+                else
+                {
+                    playing = null;
+                    // After a trigger's clip, the looping clip of a bool that is still true goes on.
+                    if (triggered)
+                        foreach (KeyValuePair<string, bool> b in bools)
+                            if (b.Value && onSet.ContainsKey(b.Key)) { Begin(onSet, b.Key); break; }
+                }
             }
         }
 
@@ -81,6 +96,7 @@ namespace UnityEngine
         void OnDisable()
         {
             playing = null;
+            triggered = false;
             bools.Clear();
             CurrentState = null;
         }
