@@ -249,7 +249,7 @@ public static class GameHost
     }
 
     // Each visible Text whose value differs from the one last printed, at most once a game second.
-    // On a scene load every text counts as unprinted, so the first screen shows as it appears.
+    // On a scene load every text counts as unprinted, so the next frame shows the first screen.
     static void PrintTexts(bool sceneLoaded)
     {
         foreach (GameObject go in Engine.AllGameObjects)
@@ -258,14 +258,9 @@ public static class GameHost
             if (text == null)
                 continue;
             string last;
-            if (sceneLoaded)
+            if (sceneLoaded || !shownText.TryGetValue(text, out last))
             {
-                shownText[text] = string.Empty;
-                shownAt[text] = -1f;
-            }
-            if (!shownText.TryGetValue(text, out last))
-            {
-                shownText[text] = text.text;
+                shownText[text] = sceneLoaded ? string.Empty : text.text;
                 shownAt[text] = -1f;
                 continue;
             }
