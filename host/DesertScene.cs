@@ -154,7 +154,10 @@ public static class DesertScene
             SpriteAnimation a = new SpriteAnimation();
             SceneKit.Set(a, "name", clip);
             SceneKit.Set(a, "loop", clip == "Static");
-            SceneKit.Set(a, "spriteFrames", LevelPrefabs.Frames(name + clip, clip == "Static" ? 1 : 8));
+            // At the default 24 frames a second; the clips the weapons pace (speed 1/delay, 1/reload,
+            // 1/heat time) last 1 s at speed 1.
+            bool paced = clip == "Shoot" || clip == "CoolDown" || clip == "Fire";
+            SceneKit.Set(a, "spriteFrames", LevelPrefabs.Frames(name + clip, clip == "Static" ? 1 : paced ? 24 : 8));
             anims.Add(a);
         }
         SceneKit.Set(anim, "animations", anims);
@@ -222,7 +225,7 @@ public static class DesertScene
         target.AddComponent<Renderer>();
         SphereCollider hitZone = target.AddComponent<SphereCollider>();
         hitZone.isTrigger = true;
-        hitZone.radius = 1.5f;
+        hitZone.radius = 3f; // wider than a 300 m/s round's 6 m physics step, so no gun steps over it
         SceneKit.Set(target.AddComponent<InstaClearTarget>(), "InstantClearPrefab", LevelPrefabs.InstantClear());
         SceneKit.Set(bunker, "instaClearTarget", target);
 
