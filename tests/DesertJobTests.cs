@@ -8,7 +8,7 @@ using Xunit;
 // J8, J12, J13, J17 (bunker defence) and J22: desert rounds through the host's scenes and commands.
 public class DesertJobTests
 {
-    // SpawnController shuffles its zones with its own generator: seeded like Unity's.
+    // SpawnController shuffles its zones with its own generator: seeded again before a scene load.
     static void Seed()
     {
         typeof(SpawnController).GetField("random", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new System.Random(1));
@@ -16,9 +16,7 @@ public class DesertJobTests
 
     static HostSession Desert(Action<ZombieSaveManager> save = null)
     {
-        HostSession h = new HostSession(GameScenes.Desert, save);
-        Seed();
-        return h;
+        return new HostSession(GameScenes.Desert, save);
     }
 
     static void Guns(ZombieSaveManager s)

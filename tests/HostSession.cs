@@ -28,6 +28,8 @@ public sealed class HostSession : IDisposable
         typeof(UtilityFunctions).GetField("loadOccurring", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         Gameplay.GAME_MODE = Gameplay.eGameMode.BUNKER_DEFENSE;
         Gameplay.START_WAVE = 0;
+        // SpawnController shuffles its zones with its own generator: seeded like Unity's.
+        typeof(SpawnController).GetField("random", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new System.Random(1));
         GameHost.Start(new GameHost.Options { Scene = scene, Fast = true, Seed = 1, DataDir = DataDir });
     }
 
