@@ -73,7 +73,8 @@ public static class GameHost
         Engine.Step(FrameStep);
         if (sceneMarker == null && !string.IsNullOrEmpty(SceneManager.GetActiveScene().name))
             SceneLoaded();
-        PrintTexts(false);
+        else
+            PrintTexts(false);
         if (!Current.Fast)
         {
             double ahead = (Time.time - clockStart) - clock.Elapsed.TotalSeconds;
