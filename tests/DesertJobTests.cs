@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -8,12 +7,6 @@ using Xunit;
 // J8, J12, J13, J17 (bunker defence) and J22: desert rounds through the host's scenes and commands.
 public class DesertJobTests
 {
-    // SpawnController shuffles its zones with its own generator: seeded again before a scene load.
-    static void Seed()
-    {
-        typeof(SpawnController).GetField("random", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new System.Random(1));
-    }
-
     static HostSession Desert(Action<ZombieSaveManager> save = null)
     {
         return new HostSession(GameScenes.Desert, save);
@@ -25,23 +18,6 @@ public class DesertJobTests
         s.SetBool("L_CAL_GUNUnlocked", true);
     }
 
-    static int Count(HostSession h, string line)
-    {
-        return h.Output.Split('\n').Count(l => l.Trim() == line);
-    }
-
-    static int Alive<T>() where T : CharacterNavAgent
-    {
-        return UnityEngine.Object.FindObjectsOfType<T>().Count(a => a.IsAlive);
-    }
-
-    static void WaitFor(HostSession h, Func<bool> done, int seconds)
-    {
-        for (int i = 0; i < seconds && !done(); i++)
-            h.Do("wait 1");
-        Assert.True(done());
-    }
-
     static ZombieData Data { get { return ZombieData.Instance; } }
 
     [Fact]
@@ -49,12 +25,12 @@ public class DesertJobTests
     {
         using (HostSession h = new HostSession())
         {
-            Seed();
+            HostSession.Seed();
             h.Do("wait 1", "click MissionButton", "wait 1.2", "click BunkerDefenseButton", "wait 1.2", "click DesertButton", "wait 0.6", "click ContinueButton", "wait 3");
             Assert.Equal(GameScenes.Desert, GameHost.SceneName);
             Assert.Equal(Gameplay.eGameMode.BUNKER_DEFENSE, Gameplay.Instance.GameMode);
-            Assert.True(Alive<Civilian>() > 0);
-            Assert.True(Alive<Zombie>() > 0);
+            Assert.True(HostSession.Alive<Civilian>().Length > 0);
+            Assert.True(HostSession.Alive<Zombie>().Length > 0);
             h.Do("swipe left");
             Assert.Equal("30MM", h.Text("ZoomHUD/WeaponName"));
         }
@@ -66,18 +42,18 @@ public class DesertJobTests
         using (HostSession h = Desert(Guns))
         {
             h.Do("wait 1");
-            Assert.True(Alive<Civilian>() > 0);
+            Assert.True(HostSession.Alive<Civilian>().Length > 0);
             Assert.Null(h.Find("HUD/ZombieWarning"));
-            WaitFor(h, () => h.Find("HUD/ZombieWarning") != null, 40);
-            Assert.Equal(1, Count(h, "SOUND: ZombieProximityAlarm"));
-            WaitFor(h, () => Data.CivisSaved > 0 && h.Output.Contains("SOUND: Scream"), 90);
+            h.WaitFor(() => h.Find("HUD/ZombieWarning") != null, 40);
+            Assert.Equal(1, h.Count("SOUND: ZombieProximityAlarm"));
+            h.WaitFor(() => Data.CivisSaved > 0 && h.Output.Contains("SOUND: Scream"), 90);
             Assert.Equal(25 * Data.CivisSaved, Gameplay.Instance.ZombieCash);
             Assert.Equal(0, Data.CurrentAmountOfCivisKilled);
 
             h.Do("swipe left");
             for (int i = 0; i < 60 && Data.CurrentAmountOfCivisKilled < 5; i++)
             {
-                Civilian civ = UnityEngine.Object.FindObjectsOfType<Civilian>().FirstOrDefault(c => c.IsAlive);
+                Civilian civ = HostSession.Alive<Civilian>().FirstOrDefault();
                 if (civ != null)
                     GameHost.LookAt(civ.transform.position);
                 h.Do(civ != null ? "tap" : "wait 1", "wait 1.5");
@@ -115,18 +91,18 @@ public class DesertJobTests
             Assert.NotNull(h.Find("ZoomHUD/WalkerHit"));
 
             h.Do("tap", "wait 0.6", "tap", "wait 0.6", "tap", "wait 0.6", "tap");
-            Assert.Equal(4, Count(h, "SOUND: Fire50MM"));
+            Assert.Equal(4, h.Count("SOUND: Fire50MM"));
             h.Do("wait 1.2", "tap");
-            Assert.Equal(5, Count(h, "SOUND: Fire50MM"));
+            Assert.Equal(5, h.Count("SOUND: Fire50MM"));
 
             h.Do("swipe left", "hold 3");
             Assert.StartsWith("30MMCoolDown", h.Find("30MMCrosshair").GetComponent<Image>().sprite.name);
-            int fired = Count(h, "SOUND: Fire30MM");
+            int fired = h.Count("SOUND: Fire30MM");
             Assert.InRange(fired, 6, 8);
             h.Do("wait 1", "tap");
-            Assert.Equal(fired, Count(h, "SOUND: Fire30MM"));
+            Assert.Equal(fired, h.Count("SOUND: Fire30MM"));
             h.Do("wait 1.5", "tap");
-            Assert.Equal(fired + 1, Count(h, "SOUND: Fire30MM"));
+            Assert.Equal(fired + 1, h.Count("SOUND: Fire30MM"));
 
             h.Do("swipe right", "wait 1.5", "look Civilian(Clone)", "tap", "wait 1.5");
             Assert.True(Data.CurrentAmountOfCivisKilled >= 1);
@@ -161,7 +137,7 @@ public class DesertJobTests
             Assert.Null(h.Find("ContinueButton"));
             Assert.False(h.Find("WavesReached").GetComponent<Text>().enabled);
 
-            Seed();
+            HostSession.Seed();
             h.Do("click PlayAgainButton");
             Assert.Equal(100 + cash, h.Saved().Currency);
             Assert.True(h.Saved().GetBool("HasPlayedRound", false));

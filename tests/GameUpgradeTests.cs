@@ -15,11 +15,6 @@ public class GameUpgradeTests
         return go.GetComponent<Zombie>();
     }
 
-    static int Count(HostSession h, string line)
-    {
-        return h.Output.Split('\n').Count(l => l.TrimEnd() == line);
-    }
-
     static HostSession Desert(Action<ZombieSaveManager> save)
     {
         return new HostSession(GameScenes.Desert, save);
@@ -43,15 +38,15 @@ public class GameUpgradeTests
             for (int i = 0; i < 6; i++)
                 h.Do("tap", "wait 0.31");
             h.Do("tap");
-            Assert.Equal(6, Count(h, "SOUND: Fire50MM"));
+            Assert.Equal(6, h.Count("SOUND: Fire50MM"));
             h.Do("wait 0.3", "tap");
-            Assert.Equal(7, Count(h, "SOUND: Fire50MM"));
+            Assert.Equal(7, h.Count("SOUND: Fire50MM"));
             Bullet shell = UnityEngine.Object.FindObjectsOfType<Bullet>().Single();
             Assert.Equal(300f, shell.GetComponent<Rigidbody>().velocity.magnitude, 2);
 
             // 30mm: overheats after 4 s of fire (level 0: 2 s), so a 6 s hold fires 13 rounds, not 7.
             h.Do("wait 1", "swipe left", "hold 6");
-            Assert.Equal(13, Count(h, "SOUND: Fire30MM"));
+            Assert.Equal(13, h.Count("SOUND: Fire30MM"));
         }
     }
 
@@ -106,7 +101,7 @@ public class GameUpgradeTests
             Assert.Equal(8, bomblets.Length);
             Assert.All(bomblets, b => Assert.False(b.gameObject.activeSelf));
             Assert.All(bomblets, b => Assert.InRange(Vector3.Distance(b.transform.position, impact), 0f, 8f));
-            Assert.Equal(8, Count(h, "SOUND: ExplosionBomblet"));
+            Assert.Equal(8, h.Count("SOUND: ExplosionBomblet"));
         }
     }
 

@@ -1,8 +1,10 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
+using Xunit;
 
 // Starts the host in-process on a fresh data folder (saved values given first through
 // ZombieSaveManager), drives it with the host's commands and captures what it prints.
@@ -28,12 +30,36 @@ public sealed class HostSession : IDisposable
         typeof(UtilityFunctions).GetField("loadOccurring", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         Gameplay.GAME_MODE = Gameplay.eGameMode.BUNKER_DEFENSE;
         Gameplay.START_WAVE = 0;
-        // SpawnController shuffles its zones with its own generator: seeded like Unity's.
-        typeof(SpawnController).GetField("random", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new System.Random(1));
+        Seed();
         GameHost.Start(new GameHost.Options { Scene = scene, Fast = true, Seed = 1, DataDir = DataDir });
     }
 
+    // SpawnController shuffles its zones with its own generator: seeded like Unity's (again before a scene load).
+    public static void Seed()
+    {
+        typeof(SpawnController).GetField("random", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new System.Random(1));
+    }
+
+    public static T[] Alive<T>() where T : CharacterNavAgent
+    {
+        return UnityEngine.Object.FindObjectsOfType<T>().Where(a => a.IsAlive).ToArray();
+    }
+
     public string Output { get { return output.ToString(); } }
+
+    // How many printed lines read exactly so.
+    public int Count(string line)
+    {
+        return Output.Split('\n').Count(l => l.TrimEnd() == line);
+    }
+
+    // Waits a second at a time, at most that many, until done.
+    public void WaitFor(Func<bool> done, int seconds)
+    {
+        for (int i = 0; i < seconds && !done(); i++)
+            Do("wait 1");
+        Assert.True(done());
+    }
 
     // Runs commands in turn; returns the last one's answer.
     public string Do(params string[] commands)

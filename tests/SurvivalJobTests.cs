@@ -17,14 +17,9 @@ public class SurvivalJobTests
         return h;
     }
 
-    static T[] Alive<T>() where T : CharacterNavAgent
-    {
-        return UnityEngine.Object.FindObjectsOfType<T>().Where(a => a.IsAlive).ToArray();
-    }
-
     static int Count(ZombiePoolManager.ZombieType type)
     {
-        return Alive<Zombie>().Count(z => z.zombieType == type);
+        return HostSession.Alive<Zombie>().Count(z => z.zombieType == type);
     }
 
     // With the 30mm: aims at a living one (civilians once ashore) and fires, until no more than
@@ -33,20 +28,13 @@ public class SurvivalJobTests
     {
         if (Gameplay.Instance.CurrentFireState == Gameplay.State.WIDE)
             h.Do("swipe left");
-        for (int i = 0; i < 300 && Alive<T>().Length > leave; i++)
+        for (int i = 0; i < 300 && HostSession.Alive<T>().Length > leave; i++)
         {
-            T target = Alive<T>().FirstOrDefault(a => !(a is Civilian c && c.IsOnBoat));
+            T target = HostSession.Alive<T>().FirstOrDefault(a => !(a is Civilian c && c.IsOnBoat));
             if (target != null)
                 GameHost.LookAt(target.transform.position);
             h.Do(target != null ? "tap" : "wait 0.1", "wait 0.4");
         }
-    }
-
-    static void WaitFor(HostSession h, Func<bool> done, int seconds)
-    {
-        for (int i = 0; i < seconds && !done(); i++)
-            h.Do("wait 1");
-        Assert.True(done());
     }
 
     static string Banner { get { return Gameplay.Instance.waveInfo.text; } }
@@ -63,12 +51,12 @@ public class SurvivalJobTests
             Assert.Equal(3, Count(ZombiePoolManager.ZombieType.JUMPER));
             ShootAll<Zombie>(h, 12);
             h.Do("wait 3.5");
-            Assert.Equal(15, Alive<Zombie>().Length);
-            Assert.Empty(Alive<Civilian>());
+            Assert.Equal(15, HostSession.Alive<Zombie>().Length);
+            Assert.Empty(HostSession.Alive<Civilian>());
             h.Do("wait 7");
-            Assert.Equal(8, Alive<Civilian>().Length);
+            Assert.Equal(8, HostSession.Alive<Civilian>().Length);
             int killed = ZombieData.Instance.ZombiesKilled;
-            WaitFor(h, () => Banner == "Refueling...", 90);
+            h.WaitFor(() => Banner == "Refueling...", 90);
             Assert.True(ZombieData.Instance.ZombiesKilled > killed);
             Assert.True(SurvivalModeData.Instance.totalCivisSaved > 0);
             h.Do("wait 8");
@@ -91,11 +79,11 @@ public class SurvivalJobTests
                 h.Do("wait 3");
                 Assert.Equal("Protect the Civilians!", Banner);
                 h.Do("wait 11");
-                Assert.Equal(8, Alive<Civilian>().Length);
+                Assert.Equal(8, HostSession.Alive<Civilian>().Length);
                 int loads = GameHost.SceneLoads;
                 if (round == 0)
                     ShootAll<Civilian>(h);
-                WaitFor(h, () => GameHost.SceneLoads > loads, 60);
+                h.WaitFor(() => GameHost.SceneLoads > loads, 60);
                 Assert.Equal(round == 1, h.Saved().HasCompletedTutorial());
             }
             Assert.False(ZDTutorialManager.TutorialActive);
@@ -109,12 +97,12 @@ public class SurvivalJobTests
         using (HostSession h = Play("BeachPlayButton"))
         {
             Assert.Equal(GameScenes.Beach, GameHost.SceneName);
-            WaitFor(h, () => Banner == "Refueling...", 90);
+            h.WaitFor(() => Banner == "Refueling...", 90);
             int saved = SurvivalModeData.Instance.totalCivisSaved;
             Assert.True(saved > 0);
-            WaitFor(h, () => Alive<Civilian>().Length > 0, 30);
+            h.WaitFor(() => HostSession.Alive<Civilian>().Length > 0, 30);
             ShootAll<Civilian>(h);
-            WaitFor(h, () => h.Find("GameOverScreen") != null, 10);
+            h.WaitFor(() => h.Find("GameOverScreen") != null, 10);
             h.Do("wait 4");
             Assert.Equal("WAVES COMPLETED: 1", h.Text("GameOverScreen/WavesReached"));
             Assert.Equal(saved.ToString(), h.Text("GameOverScreen/HumansSaved"));
@@ -127,9 +115,9 @@ public class SurvivalJobTests
             Assert.Null(h.Find("GameOverScreen"));
             Assert.False(Gameplay.Instance.IsGameOver);
             Assert.Equal("Wave 2\nGet Ready.", Banner);
-            WaitFor(h, () => Alive<Civilian>().Length > 0, 30);
+            h.WaitFor(() => HostSession.Alive<Civilian>().Length > 0, 30);
             ShootAll<Civilian>(h);
-            WaitFor(h, () => h.Find("GameOverScreen") != null, 10);
+            h.WaitFor(() => h.Find("GameOverScreen") != null, 10);
 
             int loads = GameHost.SceneLoads;
             h.Do("click PlayAgainButton", "wait 3");
@@ -150,15 +138,15 @@ public class SurvivalJobTests
             Civilian[] riders = boat.GetComponentsInChildren<Civilian>();
             Assert.Equal(4, riders.Length);
             Assert.All(riders, c => Assert.True(c.IsOnBoat));
-            WaitFor(h, () => riders.All(c => !c.IsOnBoat), 30);
+            h.WaitFor(() => riders.All(c => !c.IsOnBoat), 30);
             Assert.All(riders, c => Assert.True(c.transform.position.z < 24f && c.transform.parent != boat.transform));
             float z = riders[0].transform.position.z;
             h.Do("wait 3");
             Assert.True(riders[0].transform.position.z < z - 3f);
             ShootAll<Zombie>(h, 30);
-            WaitFor(h, () => !boat.gameObject.activeSelf, 30);
+            h.WaitFor(() => !boat.gameObject.activeSelf, 30);
             Assert.True(zone.IsOpen);
-            WaitFor(h, () => UnityEngine.Object.FindObjectOfType<Boat>() != null, 30);
+            h.WaitFor(() => UnityEngine.Object.FindObjectOfType<Boat>() != null, 30);
             Assert.True(Time.time >= 30f);
         }
     }

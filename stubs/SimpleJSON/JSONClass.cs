@@ -28,11 +28,6 @@ namespace SimpleJSON
             m_Dict[aKey] = aItem;
         }
 
-        public override IEnumerable<JSONNode> Children
-        {
-            get { return m_Dict.Values; }
-        }
-
         public override string ToString()
         {
             string result = "{ ";

@@ -18,10 +18,5 @@ namespace Oculus.Platform
         {
             get { return m_Error != null; }
         }
-
-        public Error GetError()
-        {
-            return m_Error;
-        }
     }
 }

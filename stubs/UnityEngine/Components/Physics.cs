@@ -10,10 +10,10 @@ namespace UnityEngine
         static readonly HashSet<(int, int)> ignored = new HashSet<(int, int)>();
 
         // The project's layer collision matrix (set by the host): colliders on these layers never meet.
-        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        public static void IgnoreLayerCollision(int layer1, int layer2)
         {
-            if (ignore) { ignored.Add((layer1, layer2)); ignored.Add((layer2, layer1)); }
-            else { ignored.Remove((layer1, layer2)); ignored.Remove((layer2, layer1)); }
+            ignored.Add((layer1, layer2));
+            ignored.Add((layer2, layer1));
         }
 
         // One physics step (called by Engine.Step): integrate velocities, then Enter/Stay/Exit for touching pairs.

@@ -1,5 +1,5 @@
 // Stand-in for Unity's QueryTriggerInteraction (engine not rebuilt).
 namespace UnityEngine
 {
-    public enum QueryTriggerInteraction { UseGlobal = 0, Ignore = 1, Collide = 2 }
+    public enum QueryTriggerInteraction { Ignore = 1 }
 }

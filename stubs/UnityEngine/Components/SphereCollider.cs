@@ -3,10 +3,8 @@ namespace UnityEngine
 {
     public class SphereCollider : Collider
     {
-        public Vector3 center;
         public float radius = 0.5f;
 
         internal override float Radius { get { return radius; } }
-        internal override Vector3 Center { get { return transform.position + center; } }
     }
 }

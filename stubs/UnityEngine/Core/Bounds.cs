@@ -4,7 +4,5 @@ namespace UnityEngine
     public struct Bounds
     {
         public Vector3 center, extents;
-
-        public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
     }
 }

@@ -58,12 +58,6 @@ namespace UnityEngine
             Input.EndFrame();
         }
 
-        public static void Run(float seconds, float dt = 0.02f)
-        {
-            double end = now + seconds;
-            while (now < end - 1e-6) Step(dt);
-        }
-
         public static void Reset()
         {
             foreach (GameObject go in all.ToArray()) if (go.transform.parent == null) DestroyNow(go);

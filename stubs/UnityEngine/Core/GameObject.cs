@@ -9,7 +9,6 @@ namespace UnityEngine
         internal bool activeSelfFlag = true, dontDestroy, prefab;
         Transform tr;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;

@@ -10,8 +10,6 @@ namespace UnityEngine
             { 0, "Default" }, { 1, "TransparentFX" }, { 2, "Ignore Raycast" }, { 4, "Water" }, { 5, "UI" }
         };
 
-        public int value;
-
         public static void Define(int layer, string name) { names[layer] = name; }
 
         public static int NameToLayer(string name)
@@ -25,8 +23,5 @@ namespace UnityEngine
             string n;
             return names.TryGetValue(layer, out n) ? n : "";
         }
-
-        public static implicit operator int(LayerMask m) { return m.value; }
-        public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
     }
 }

@@ -5,6 +5,5 @@ namespace UnityEngine
     {
         public static float deltaTime { get; internal set; }
         public static float time { get; internal set; }
-        public static float fixedDeltaTime { get { return Engine.FixedDeltaTime; } }
     }
 }

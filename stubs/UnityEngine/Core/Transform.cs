@@ -33,12 +33,6 @@ namespace UnityEngine
             set { localRotation = Quaternion.Euler(value); }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
-
         public Vector3 forward { get { return rotation * Vector3.forward; } }
 
         // Setting parent keeps the world position and rotation (like Unity).

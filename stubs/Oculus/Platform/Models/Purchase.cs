@@ -3,6 +3,5 @@ namespace Oculus.Platform.Models
 {
     public class Purchase
     {
-        public string Sku;
     }
 }

@@ -3,7 +3,6 @@ namespace UnityEngine.Networking
 {
     public class DownloadHandlerScript : DownloadHandler
     {
-        public DownloadHandlerScript() { }
         public DownloadHandlerScript(byte[] preallocatedBuffer) { buffer = preallocatedBuffer; }
     }
 }
