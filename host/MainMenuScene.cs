@@ -65,32 +65,11 @@ public static class MainMenuScene
         grid.spacing = new Vector2(20, 20);
         List<GameObject> items = new List<GameObject>();
         foreach (Weapon.WeaponType type in new[] { Weapon.WeaponType.S_CAL_GUN, Weapon.WeaponType.L_CAL_GUN, Weapon.WeaponType.HELL_FIRE_MISSILE })
-        {
-            Button item = Button(grid.gameObject, type.ToString(), null, null);
-            WeaponUpgradeButton buy = item.gameObject.AddComponent<WeaponUpgradeButton>();
-            buy.weaponType = type;
-            SetCostTexts(buy, "unlockCost");
-            SceneKit.Wire(item, buy.OnBuy);
-            items.Add(item.gameObject);
-        }
+            items.Add(GridItem<WeaponUpgradeButton>(grid.gameObject, type, "weaponType", "unlockCost"));
         foreach (BunkerUpgrade.eUpgradeType type in new[] { BunkerUpgrade.eUpgradeType.CASH_PER_KILL, BunkerUpgrade.eUpgradeType.INSTA_CLEAR, BunkerUpgrade.eUpgradeType.RADAR_MARKER })
-        {
-            Button item = Button(grid.gameObject, type.ToString(), null, null);
-            BunkerUpgradeButton buy = item.gameObject.AddComponent<BunkerUpgradeButton>();
-            buy.upgradeType = type;
-            SetCostTexts(buy, "unlockCost");
-            SceneKit.Wire(item, buy.OnBuy);
-            items.Add(item.gameObject);
-        }
+            items.Add(GridItem<BunkerUpgradeButton>(grid.gameObject, type, "upgradeType", "unlockCost"));
         foreach (HellFireMissile.HellFireType type in new[] { HellFireMissile.HellFireType.CLUSTERBOMB, HellFireMissile.HellFireType.COLDSEEKING })
-        {
-            Button item = Button(grid.gameObject, type.ToString(), null, null);
-            HellFireUpgradeButton buy = item.gameObject.AddComponent<HellFireUpgradeButton>();
-            SceneKit.Set(buy, "type", type);
-            SetCostTexts(buy, "costText");
-            SceneKit.Wire(item, buy.OnBuy);
-            items.Add(item.gameObject);
-        }
+            items.Add(GridItem<HellFireUpgradeButton>(grid.gameObject, type, "type", "costText"));
         SceneKit.Set(scroll, "root", grid);
         SceneKit.Set(scroll, "leftArrow", Button(scroll.gameObject, "LeftArrow", "<", null));
         SceneKit.Set(scroll, "rightArrow", Button(scroll.gameObject, "RightArrow", ">", null));
@@ -178,10 +157,17 @@ public static class MainMenuScene
         SceneKit.Set(sounds, "onClickSound", click);
     }
 
-    static void SetCostTexts(MonoBehaviour buy, string costField)
+    // An upgrade in the grid, named by its type: the buying script with its status and cost texts,
+    // its OnBuy wired to the button's onClick as the editor does by name.
+    static GameObject GridItem<T>(GameObject grid, object type, string typeField, string costField) where T : MonoBehaviour, new()
     {
-        SceneKit.Set(buy, "lockedText", SceneKit.Text("Status", buy.gameObject, ""));
-        SceneKit.Set(buy, costField, SceneKit.Text("Cost", buy.gameObject, ""));
+        Button item = Button(grid, type.ToString(), null, null);
+        T buy = item.gameObject.AddComponent<T>();
+        SceneKit.Set(buy, typeField, type);
+        SceneKit.Set(buy, "lockedText", SceneKit.Text("Status", item.gameObject, ""));
+        SceneKit.Set(buy, costField, SceneKit.Text("Cost", item.gameObject, ""));
+        SceneKit.Wire(item, (UnityAction)System.Delegate.CreateDelegate(typeof(UnityAction), buy, "OnBuy"));
+        return item.gameObject;
     }
 
     static GameObject TierGrid(GameObject parent, string name, Weapon.WeaponType weapon, params string[] stats)

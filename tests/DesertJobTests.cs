@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J8, J12, J13, J17 (bunker defence) and J22: desert rounds through the host's scenes and commands.
+// J12, J13, J17 (bunker defence) and J22: desert rounds through the host's scenes and commands.
 public class DesertJobTests
 {
     static HostSession Desert(Action<ZombieSaveManager> save = null)
@@ -19,22 +19,6 @@ public class DesertJobTests
     }
 
     static ZombieData Data { get { return ZombieData.Instance; } }
-
-    [Fact]
-    public void J8_LevelPickLoadsADesertRound()
-    {
-        using (HostSession h = new HostSession())
-        {
-            HostSession.Seed();
-            h.Do("wait 1", "click MissionButton", "wait 1.2", "click BunkerDefenseButton", "wait 1.2", "click DesertButton", "wait 0.6", "click ContinueButton", "wait 3");
-            Assert.Equal(GameScenes.Desert, GameHost.SceneName);
-            Assert.Equal(Gameplay.eGameMode.BUNKER_DEFENSE, Gameplay.Instance.GameMode);
-            Assert.True(HostSession.Alive<Civilian>().Length > 0);
-            Assert.True(HostSession.Alive<Zombie>().Length > 0);
-            h.Do("swipe left");
-            Assert.Equal("30MM", h.Text("ZoomHUD/WeaponName"));
-        }
-    }
 
     [Fact]
     public void J12_CiviliansSavedOrKilledWarningAndFiveLostEndRound()

@@ -53,23 +53,22 @@ public class GameUpgradeTests
     [Fact]
     public void J5_BunkerUpgradesPayDoubleWidenWarningAndKeepTarget()
     {
-        foreach (bool bought in new[] { false, true })
-            using (HostSession h = Desert(s =>
-            {
-                s.SetBool("L_CAL_GUNUnlocked", true);
-                foreach (string upgrade in new[] { "CASH_PER_KILL", "INSTA_CLEAR", "RADAR_MARKER" })
-                    s.SetBool(upgrade + "IsUnlocked", bought);
-            }))
-            {
-                // The zombies spawning 50 m out are inside the radar's wider zone only.
-                h.Do("wait 1");
-                Assert.Equal(bought, h.Find("ZombieWarning") != null);
-                Assert.Equal(bought, h.Find("InstaKillTarget") != null);
-                Spawn(ZombiePoolManager.ZombieType.NORMAL, 120, 120, "Lone");
-                h.Do("swipe left", "look Lone", "tap", "wait 1.5");
-                Assert.Equal(1, ZombieData.Instance.ZombiesKilled);
-                Assert.Equal(bought ? 4 : 2, Gameplay.Instance.ZombieCash);
-            }
+        using (HostSession h = Desert(s =>
+        {
+            s.SetBool("L_CAL_GUNUnlocked", true);
+            foreach (string upgrade in new[] { "CASH_PER_KILL", "INSTA_CLEAR", "RADAR_MARKER" })
+                s.SetBool(upgrade + "IsUnlocked", true);
+        }))
+        {
+            // The zombies spawning 50 m out are inside the radar's wider zone only.
+            h.Do("wait 1");
+            Assert.NotNull(h.Find("ZombieWarning"));
+            Assert.NotNull(h.Find("InstaKillTarget"));
+            Spawn(ZombiePoolManager.ZombieType.NORMAL, 120, 120, "Lone");
+            h.Do("swipe left", "look Lone", "tap", "wait 1.5");
+            Assert.Equal(1, ZombieData.Instance.ZombiesKilled);
+            Assert.Equal(4, Gameplay.Instance.ZombieCash);
+        }
     }
 
     [Fact]

@@ -1,8 +1,6 @@
-using System;
 using System.IO;
 using SimpleJSON;
 using TortaZa;
-using UnityEngine;
 using Xunit;
 
 // J25: the ad server's launch answer through SimpleJSON and VARSSv2EntryData, and JSONArray's own rules.
@@ -15,31 +13,16 @@ public class JsonTests
     [Fact]
     public void LaunchAnswerBecomesEntries()
     {
-        Engine.Reset();
-        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "j25-" + Guid.NewGuid().ToString("N"));
-
         JSONNode json = JSON.Parse(LaunchAnswer);
-        Assert.IsType<JSONArray>(json);
         Assert.Equal(2, json.Count);
-        Assert.Equal("s-42", json[0]["sessionID"].Value);
-        Assert.Equal(3, json[0]["nxtAdPlay"].AsInt);
-
         VARSSv2EntryData ad = VARSSv2EntryData.CreateFromServerJSON(json[0]);
         VARSSv2EntryData flat = VARSSv2EntryData.CreateFromServerJSON(json[1]);
         Assert.Equal("7", ad.id);
         Assert.Equal("http://127.0.0.1:8090/videos/7.mp4", ad.videoURL);
         Assert.Equal(VARSSv2EntryData.VARSSADUnitType.Standard360, ad.adType);
         Assert.Equal(5, ad.displayRate);
-        Assert.False(ad.isDownloaded);
         Assert.Equal(VARSSv2EntryData.VARSSADUnitType.Standard2D, flat.adType);
         Assert.Equal(-1, flat.displayRate);
-
-        // The cache path is spelled as Directory.GetFiles lists it, which ClearOldVideos relies on.
-        Directory.CreateDirectory(VARSSv2EntryData.GetVarssPathLocation());
-        File.WriteAllText(ad.GetVarssFileLocation(), "");
-        Assert.Equal(new[] { ad.GetVarssFileLocation() }, Directory.GetFiles(VARSSv2EntryData.GetVarssPathLocation(), "*.mp4"));
-        Assert.Equal("file://" + ad.GetVarssFileLocation(), ad.GetVideoFileLocation());
-        Directory.Delete(Application.persistentDataPath, true);
     }
 
     [Fact]

@@ -155,9 +155,8 @@ public class MenuJobTests
     [Fact]
     public void J8_SurvivalOffersBestWaveAndResumeLoadsLevel()
     {
-        using (HostSession h = new HostSession(save: s => { s.SetBool("ShowTutorial", false); s.SetBestSurvival(GameScenes.Desert, 7); }))
+        using (HostSession h = new HostSession(save: s => { s.SetBool("ShowTutorial", false); s.TutorialComplete(); s.SetBestSurvival(GameScenes.Desert, 7); }))
         {
-            SceneManager.Register(GameScenes.Desert, () => { });
             h.Do("wait 1", "click MissionButton", "wait 1.2", "click SurvivalButton", "wait 1.2");
             Assert.Equal("PLAY FROM WAVE 8", h.Text("DesertResumeButton/ResumeText"));
             Assert.True(h.Find("DesertResumeButton").GetComponent<Button>().interactable);
@@ -166,6 +165,7 @@ public class MenuJobTests
             Assert.Equal(7, Gameplay.START_WAVE);
             h.Do("wait 1.5");
             Assert.Equal(GameScenes.Desert, GameHost.SceneName);
+            Assert.Equal("Wave 8\nGet Ready.", Gameplay.Instance.waveInfo.text);
         }
     }
 
@@ -174,7 +174,6 @@ public class MenuJobTests
     {
         using (HostSession h = new HostSession())
         {
-            SceneManager.Register(GameScenes.Desert, () => { });
             h.Do("wait 1");
             Assert.Null(h.Find("Canvas/Mask/TutorialQButton"));
             h.Do("click MissionButton", "wait 1.2", "click BunkerDefenseButton", "wait 1.2", "click DesertButton", "wait 0.6");
@@ -183,6 +182,7 @@ public class MenuJobTests
             h.Do("click ContinueButton", "wait 1.5");
             Assert.False(h.Saved().GetBool("ShowTutorial", true));
             Assert.Equal(GameScenes.Desert, GameHost.SceneName);
+            Assert.Equal(Gameplay.eGameMode.BUNKER_DEFENSE, Gameplay.Instance.GameMode);
 
             SceneManager.LoadScene(GameScenes.MainMenu);
             h.Do("wait 1", "click Canvas/Mask/TutorialQButton", "wait 0.6");

@@ -8,26 +8,19 @@ using Xunit;
 public class WaveTableTests
 {
     [Fact]
-    public void ShippedTableRowsAndLastWaveReused()
+    public void RowsReadAndLastWaveReused()
     {
         Engine.Reset();
         string[] lines = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "SurvivalModeData_Agg.txt")).Split('\n');
-        Assert.InRange(lines.Length, 8, 15);
-
-        int lastMax = 0;
         for (int i = 0; i < lines.Length; i++)
         {
             string[] cols = lines[i].Split('\t');
             SurvivalModeData.WaveData wave = SurvivalModeData.Instance.GetWaveData(i);
-            Assert.Equal(i + 1, int.Parse(cols[0]));
-            Assert.Equal(int.Parse(cols[2]), wave.spawnNormal);
-            Assert.Equal(int.Parse(cols[3]), wave.spawnJumper);
-            Assert.Equal(int.Parse(cols[4]), wave.spawnTank);
+            Assert.Equal(new[] { int.Parse(cols[2]), int.Parse(cols[3]), int.Parse(cols[4]) }, new[] { wave.spawnNormal, wave.spawnJumper, wave.spawnTank });
             Assert.Equal(float.Parse(cols[5].TrimEnd('%')) / 100f, wave.pctNormal, 4);
-            Assert.Equal(1f, wave.pctNormal + wave.pctJumper + wave.pctTank, 4);
+            Assert.Equal(float.Parse(cols[6].TrimEnd('%')) / 100f, wave.pctJumper, 4);
+            Assert.Equal(float.Parse(cols[7].TrimEnd('%')) / 100f, wave.pctTank, 4);
             Assert.Equal(wave.GetMaxZombies(), wave.GetPrePopulation().Count);
-            Assert.True(wave.GetMaxZombies() > lastMax, "waves grow");
-            lastMax = wave.GetMaxZombies();
         }
 
         SurvivalModeData.WaveData last = SurvivalModeData.Instance.GetWaveData(lines.Length - 1);

@@ -6,7 +6,7 @@ using UnityEngine;
 public class iTween : MonoBehaviour
 {
     public enum LoopType { none, pingPong }
-    public enum EaseType { linear, easeInOutQuad, easeOutExpo }
+    public enum EaseType { easeInOutQuad, easeOutExpo }
 
     private object m_From, m_To;
     private float m_Time;
@@ -70,14 +70,8 @@ public class iTween : MonoBehaviour
 
     private float Ease(float t)
     {
-        switch (m_Ease)
-        {
-            case EaseType.easeInOutQuad:
-                return t < 0.5f ? 2f * t * t : 1f - 2f * (1f - t) * (1f - t);
-            case EaseType.easeOutExpo:
-                return t >= 1f ? 1f : 1f - (float)Math.Pow(2, -10 * t);
-            default:
-                return t;
-        }
+        if (m_Ease == EaseType.easeInOutQuad)
+            return t < 0.5f ? 2f * t * t : 1f - 2f * (1f - t) * (1f - t);
+        return t >= 1f ? 1f : 1f - (float)Math.Pow(2, -10 * t);
     }
 }

@@ -9,7 +9,6 @@ namespace UnityEngine.Networking
         readonly MemoryStream body = new MemoryStream();
         internal byte[] buffer;
         volatile bool done;
-        int expected, received;
 
         public bool isDone { get { return done; } }
         public string text { get { return Encoding.UTF8.GetString(body.ToArray()); } }
@@ -22,11 +21,11 @@ namespace UnityEngine.Networking
 
         protected virtual void ReceiveContentLength(int contentLength) { }
         protected virtual void CompleteContent() { }
-        protected virtual float GetProgress() { return expected > 0 ? (float)received / expected : 0f; }
+        protected virtual float GetProgress() { return 0f; }
 
         // Called by UnityWebRequest while the response streams in (on its worker thread).
-        internal void Length(int length) { expected = length; ReceiveContentLength(length); }
-        internal bool Receive(byte[] data, int length) { received += length; return ReceiveData(data, length); }
+        internal void Length(int length) { ReceiveContentLength(length); }
+        internal bool Receive(byte[] data, int length) { return ReceiveData(data, length); }
         internal void Complete() { CompleteContent(); done = true; }
         internal float Progress() { return GetProgress(); }
     }

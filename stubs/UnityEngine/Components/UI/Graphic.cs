@@ -1,14 +1,10 @@
-// Stand-in for Unity's UI Graphic (engine not rebuilt): colour and a cross-faded alpha.
+// Stand-in for Unity's UI Graphic (engine not rebuilt): colour; CrossFadeAlpha is taken and shows nothing.
 namespace UnityEngine.UI
 {
     public class Graphic : MonoBehaviour
     {
         public Color color = Color.white;
-        public CanvasRenderer canvasRenderer { get; } = new CanvasRenderer();
 
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale)
-        {
-            canvasRenderer.Fade(alpha, duration);
-        }
+        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { }
     }
 }
