@@ -230,8 +230,10 @@ public static class GameHost
             if (button != null)
                 s.Append("\n  button ").Append(go.name).Append(!button.enabled ? " (disabled)" : button.interactable ? "" : " (not interactable)");
             Renderer renderer = go.GetComponent<Renderer>();
-            if (renderer != null && renderer.enabled)
-                drawn[go.name] = drawn.TryGetValue(go.name, out int n) ? n + 1 : 1;
+            Image image = go.GetComponent<Image>();
+            string shown = image != null && image.enabled ? Label(go) : renderer != null && renderer.enabled ? go.name : null;
+            if (shown != null)
+                drawn[shown] = drawn.TryGetValue(shown, out int n) ? n + 1 : 1;
         }
         foreach (KeyValuePair<string, int> d in drawn)
             s.Append("\n  drawn ").Append(d.Key).Append(d.Value > 1 ? " x" + d.Value : "");

@@ -1,5 +1,6 @@
 // The menu scene's ad and store objects: LucidAds (pointed at the host's ad server) with its stage
 // controller and theater as children, an AdViewableAsset billboard, and the store on the IAP panel.
+using Oculus.Platform.Models;
 using TortaZa;
 using UnityEngine;
 using UnityEngine.UI;
@@ -43,7 +44,26 @@ public static class MenuAds
         billboard.showObject = SceneKit.Make("BillboardImage", billboard.gameObject);
         billboard.showObject.AddComponent<Renderer>();
 
-        iapPanel.AddComponent<LSOvrIapController>().skus = Skus;
+        // The store: asked for its products at the start, it answers while its panel is open (the
+        // controller runs the callbacks); a button a product, whose click asks for checkout.
+        LSOvrIapController store = iapPanel.AddComponent<LSOvrIapController>();
+        store.skus = Skus;
+        store.GetProducts(products =>
+        {
+            if (iapPanel == null)
+                return; // asked by a menu scene since unloaded
+            foreach (Product product in products.Data)
+            {
+                string sku = product.Sku;
+                SceneKit.Button(sku, iapPanel, () => store.AttemptPurchase(sku, purchase =>
+                {
+                    if (purchase.IsError)
+                        Debug.Log("Store: " + sku + " not purchased (unpaid)");
+                    else
+                        store.ConsumePurchase(sku, consumed => Debug.Log("Store: " + sku + (consumed.IsError ? " purchased, not consumed" : " purchased and consumed")));
+                }), sku);
+            }
+        });
     }
 
     static MediaPlayerCtrl Player(string name, GameObject parent, bool active)

@@ -4,14 +4,12 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
-using Oculus.Platform;
-using Oculus.Platform.Models;
 using TortaZa;
 using UnityEngine;
 using Xunit;
 
 // J20 and J21: ads against the ad server stand-in (in-process, on a free loopback port) and the
-// store against the billing stand-in, driven through the host's menu scene and commands.
+// store's buttons against the billing stand-in, driven through the host's menu scene and commands.
 public class AdJobTests
 {
     static int FreePort()
@@ -164,26 +162,15 @@ public class AdJobTests
     }
 
     [Fact]
-    public void J21_StoreListsProductsForSkusAndAnswersUnpaidWhileItsPanelIsOpen()
+    public void J21_GetMoreCashListsAButtonASkuAndCheckoutAnswersUnpaid()
     {
-        using (HostSession h = new HostSession())
+        using (HostSession h = new HostSession(save: s => s.UpdateCurrency(300)))
         {
-            LSOvrIapController store = UnityEngine.Object.FindObjectOfType<MenuScreen>().iapPanel.GetComponent<LSOvrIapController>();
-            ProductList products = null;
-            Message<Purchase> purchase = null;
-            Message consumed = null;
-            store.GetProducts(m => products = m.Data);
-            h.Do("wait 1");
-            Assert.Null(products);
-
-            h.Do("click UpgradeButton", "wait 1.2", "click GetCashButton", "wait 0.1");
-            Assert.Equal(MenuAds.Skus, products.ConvertAll(p => p.Sku));
-            store.AttemptPurchase(MenuAds.Skus[1], m => purchase = m);
-            store.ConsumePurchase(MenuAds.Skus[1], m => consumed = m);
-            h.Do("wait 0.1");
-            Assert.True(purchase.IsError);
-            Assert.Null(purchase.Data);
-            Assert.True(consumed.IsError);
+            h.Do("wait 1", "click UpgradeButton", "wait 1.2", "click GetCashButton", "wait 1.2");
+            Assert.All(MenuAds.Skus, sku => Assert.Equal(sku, h.Text("IAPPanel/" + sku + "/Label")));
+            h.Do("click " + MenuAds.Skus[1], "wait 0.1");
+            Assert.Contains("LOG: Store: " + MenuAds.Skus[1] + " not purchased (unpaid)", h.Output);
+            Assert.Equal(300, ZombieSaveManager.Instance.Currency);
         }
     }
 }
