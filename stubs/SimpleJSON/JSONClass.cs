@@ -13,9 +13,8 @@ namespace SimpleJSON
             get
             {
                 JSONNode n;
-                return m_Dict.TryGetValue(aKey, out n) ? n : new JSONLazyCreator(this, aKey);
+                return m_Dict.TryGetValue(aKey, out n) ? n : new JSONLazyCreator(this);
             }
-            set { m_Dict[aKey] = value; }
         }
 
         public override int Count

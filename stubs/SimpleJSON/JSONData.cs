@@ -17,7 +17,6 @@ namespace SimpleJSON
         public override string Value
         {
             get { return m_Data; }
-            set { m_Data = value; m_Quoted = true; }
         }
 
         public override string ToString()

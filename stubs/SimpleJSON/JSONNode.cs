@@ -18,7 +18,7 @@ namespace SimpleJSON
         public virtual string ToString(string aPrefix) { return ToString(); }
         public virtual string ToJSON(int prefix) { return ToString(); }
         public virtual void Serialize(BinaryWriter aWriter) { }
-        public virtual string Value { get { return ""; } set { } }
+        public virtual string Value { get { return ""; } }
 
         public virtual int AsInt
         {
@@ -32,16 +32,6 @@ namespace SimpleJSON
                 double v;
                 return double.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? v : 0.0;
             }
-        }
-
-        public static implicit operator JSONNode(string s)
-        {
-            return new JSONData(s);
-        }
-
-        public static implicit operator string(JSONNode d)
-        {
-            return ReferenceEquals(d, null) ? null : d.Value;
         }
 
         // A lazy creator stands where a missing node would be, so it compares equal to null.

@@ -31,9 +31,9 @@ public class iTween : MonoBehaviour
         iTween tween = target.AddComponent<iTween>();
         tween.m_From = args["from"];
         tween.m_To = args["to"];
-        tween.m_Time = args.ContainsKey("time") ? Convert.ToSingle(args["time"]) : 1f;
+        tween.m_Time = Convert.ToSingle(args["time"]);
         tween.m_OnUpdate = (string)args["onupdate"];
-        tween.m_UpdateTarget = (args["onupdatetarget"] as GameObject) ?? target;
+        tween.m_UpdateTarget = (GameObject)args["onupdatetarget"];
         tween.m_Loop = args.ContainsKey("looptype") ? (LoopType)args["looptype"] : LoopType.none;
         tween.m_Ease = args.ContainsKey("easetype") ? (EaseType)args["easetype"] : EaseType.easeOutExpo;
     }
@@ -53,8 +53,7 @@ public class iTween : MonoBehaviour
         {
             value = Mathf.Lerp(Convert.ToSingle(m_From), Convert.ToSingle(m_To), e);
         }
-        if (m_OnUpdate != null)
-            m_UpdateTarget.SendMessage(m_OnUpdate, value);
+        m_UpdateTarget.SendMessage(m_OnUpdate, value);
         if (p < 1f)
             return;
         if (m_Loop == LoopType.pingPong)

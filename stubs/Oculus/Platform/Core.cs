@@ -10,7 +10,7 @@ namespace Oculus.Platform
             return s_Initialized;
         }
 
-        public static void Initialize(string appId = null)
+        public static void Initialize(string appId)
         {
             s_Initialized = true;
         }

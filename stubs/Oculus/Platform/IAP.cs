@@ -15,12 +15,12 @@ namespace Oculus.Platform
 
         public static Request<Purchase> LaunchCheckoutFlow(string sku)
         {
-            return new Request<Purchase>(new Message<Purchase>(null, new Error("unpaid: " + sku + " was not purchased")));
+            return new Request<Purchase>(new Message<Purchase>(null, new Error()));
         }
 
         public static Request ConsumePurchase(string sku)
         {
-            return new Request(new Message(new Error("unpaid: " + sku + " was not purchased")));
+            return new Request(new Message(new Error()));
         }
     }
 }

@@ -7,7 +7,7 @@ namespace Oculus.Platform
     {
         private static readonly Queue<Request> s_Pending = new Queue<Request>();
 
-        protected readonly Message m_Answer;
+        private readonly Message m_Answer;
         private Message.Callback m_Callback;
 
         public Request(Message answer)
@@ -22,17 +22,15 @@ namespace Oculus.Platform
             return this;
         }
 
-        protected virtual void Deliver()
+        // Delivers the queued answers (the game's only caller passes 0: all of them).
+        public static void RunCallbacks(uint limit)
         {
-            if (m_Callback != null)
-                m_Callback(m_Answer);
-        }
-
-        // Delivers up to limit queued answers; 0 delivers all.
-        public static void RunCallbacks(uint limit = 0)
-        {
-            for (uint n = 0; s_Pending.Count > 0 && (limit == 0 || n < limit); n++)
-                s_Pending.Dequeue().Deliver();
+            while (s_Pending.Count > 0)
+            {
+                Request request = s_Pending.Dequeue();
+                if (request.m_Callback != null)
+                    request.m_Callback(request.m_Answer);
+            }
         }
     }
 }

@@ -3,22 +3,14 @@ namespace Oculus.Platform
 {
     public class Request<T> : Request
     {
-        private Message<T>.Callback m_Callback;
-
         public Request(Message<T> answer) : base(answer)
         {
         }
 
         public Request<T> OnComplete(Message<T>.Callback callback)
         {
-            m_Callback = callback;
+            base.OnComplete(message => callback((Message<T>)message));
             return this;
-        }
-
-        protected override void Deliver()
-        {
-            if (m_Callback != null)
-                m_Callback((Message<T>)m_Answer);
         }
     }
 }

@@ -7,10 +7,10 @@ namespace UnityEngine
 
         public AudioClip clip;
         public bool playOnAwake = true;
-        public float volume = 1f;
+        public float volume;
         public float pitch = 1f;
         public float spatialBlend;
-        public float minDistance = 1f;
+        public float minDistance;
         public float maxDistance = 500f;
         float endTime = float.NegativeInfinity;
 

@@ -5,7 +5,6 @@ namespace UnityEngine
 {
     public class Collider : Component
     {
-        public bool enabled = true;
         public bool isTrigger;
 
         internal virtual Vector3 HalfExtents { get { return Vector3.zero; } }
@@ -15,7 +14,7 @@ namespace UnityEngine
         // The first Rigidbody up the hierarchy (Unity's attachedRigidbody).
         internal Rigidbody Body { get { return GetComponentInParent<Rigidbody>(); } }
 
-        internal bool Live { get { return this != null && enabled && gameObject.activeInHierarchy; } }
+        internal bool Live { get { return this != null && gameObject.activeInHierarchy; } }
 
         // Distance between boxes at a and b with summed half extents e, minus the summed radii r: <= 0 means touching.
         internal static float Gap(Vector3 a, Vector3 e, Vector3 b, float r)

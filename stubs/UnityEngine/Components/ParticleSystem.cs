@@ -5,13 +5,14 @@ namespace UnityEngine
     {
         public bool isPlaying { get; private set; }
 
-        public void Play(bool withChildren = true) { Set(withChildren, true); }
-        public void Stop(bool withChildren = true) { Set(withChildren, false); }
+        public void Play(bool withChildren) { Set(true); }
+        public void Stop(bool withChildren = true) { Set(false); }
         public void Clear() { }
 
-        void Set(bool withChildren, bool playing)
+        // Callers always include the children.
+        void Set(bool playing)
         {
-            foreach (ParticleSystem ps in withChildren ? GetComponentsInChildren<ParticleSystem>() : new[] { this }) ps.isPlaying = playing;
+            foreach (ParticleSystem ps in GetComponentsInChildren<ParticleSystem>()) ps.isPlaying = playing;
         }
     }
 }

@@ -5,7 +5,7 @@ namespace UnityEngine
     {
         public Vector3 velocity;
         public bool isKinematic;
-        public bool useGravity = true;
+        public bool useGravity;
 
         public void AddForce(Vector3 force, ForceMode mode)
         {

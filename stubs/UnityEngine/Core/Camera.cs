@@ -4,8 +4,8 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float fieldOfView = 60f;
-        public float farClipPlane = 1000f;
-        public int cullingMask = -1;
+        public float farClipPlane;
+        public int cullingMask;
 
         public static Camera main
         {

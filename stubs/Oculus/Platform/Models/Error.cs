@@ -3,11 +3,5 @@ namespace Oculus.Platform.Models
 {
     public class Error
     {
-        public readonly string Message;
-
-        public Error(string message)
-        {
-            Message = message;
-        }
     }
 }

@@ -3,7 +3,7 @@ namespace UnityEngine.UI
 {
     public class GridLayoutGroup : MonoBehaviour
     {
-        public Vector2 cellSize = new Vector2(100f, 100f);
+        public Vector2 cellSize;
         public Vector2 spacing;
     }
 }

@@ -3,6 +3,6 @@ namespace UnityEngine.VR
 {
     public static class VRSettings
     {
-        public static float renderScale { get; set; } = 1f;
+        public static float renderScale { set { } }
     }
 }
