@@ -9,7 +9,7 @@ public class Civilian : CharacterNavAgent {
     private Vector3 targetDestination;
     private bool isOnBoat = false;
     /// <summary>
-    /// This public flag is set while seated on a boat and cleared on landing; the boat waits on it,
+    /// Set while seated on a boat and cleared on landing or death; the boat waits on it,
     /// and OnSpawned keeps navigation off while it is set.
     /// </summary>
     public bool IsOnBoat = false;
@@ -236,6 +236,7 @@ public class Civilian : CharacterNavAgent {
     public override void Dead(bool isAuto = false) {
         // isAuto is not passed on; the base always receives false.
         base.Dead();
+        isOnBoat = IsOnBoat = false;
         ZombieData.Instance.currentCivilianGameObjects--;
 
         heatDrop.FadeOut();
