@@ -121,13 +121,13 @@ public class Boat : MonoBehaviour
     }
 
     /// <summary>
-    /// Sends every passenger to the beach point and switches Update to waiting for them to leave.
+    /// Sends the passengers still aboard to the beach point; Update then waits for them to leave.
     /// </summary>
     void OnEntranceDown()
     {
         for (int i = 0; i < civilians.Count; ++i)
         {
-            civilians[i].MoveToBeach(civiTargetDestination.transform.position);
+            if (civilians[i].IsOnBoat) { civilians[i].MoveToBeach(civiTargetDestination.transform.position); }
         }
 
         hasReachedBeachDestination = true;
