@@ -1,8 +1,9 @@
-// The Beach scene (GameScenes.Beach): the Desert scene's parts on the sand, the sea to the north
-// (+z) and the BoatSpawner with its pooled boat and three boat zones out at sea, each with its
-// target off the shore. No tutorial here: it runs in the desert.
+// The Beach scene (GameScenes.Beach): the Desert scene's parts on the sand (the walkable ground), the
+// sea to the north (+z, from the shore at z 28) and the BoatSpawner with its pooled boat and three
+// boat zones out at sea, each with its target off the shore. No tutorial here: it runs in the desert.
 using System.Linq;
 using UnityEngine;
+using UnityEngine.AI;
 using UnityEngine.SceneManagement;
 
 public static class BeachScene
@@ -14,8 +15,8 @@ public static class BeachScene
 
     static void Build()
     {
-        DesertScene.Ground("BeachSand");
-        SceneKit.Make("Sea", null, new Vector3(0, 0, 100)).AddComponent<Renderer>();
+        NavMesh.walkable.Add(DesertScene.Ground("BeachSand", -172f).GetComponent<Collider>());
+        DesertScene.Ground("Sea", 228f);
         Gameplay gameplay = DesertScene.Player("BeachAmbience");
         GameObject.Find("TutorialManager").SetActive(false);
         DesertScene.Managers();

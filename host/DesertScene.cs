@@ -3,6 +3,7 @@
 // two spawn zones 32 m out. The parts are public: other levels build the same pieces.
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.AI;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -27,7 +28,7 @@ public static class DesertScene
 
     static void Build()
     {
-        Ground("DesertFloor");
+        NavMesh.walkable.Add(Ground("DesertFloor").GetComponent<Collider>());
         Gameplay gameplay = Player("DesertAmbience");
         Managers();
         BunkerSite(Vector3.zero);
@@ -50,10 +51,11 @@ public static class DesertScene
         return points.ToArray();
     }
 
-    // The floor the gunship aims at: top at y 0, on the Terrain layer, tagged Terrain.
-    public static GameObject Ground(string name)
+    // The floor the gunship aims at: top at y 0, on the Terrain layer, tagged Terrain; 400 m square,
+    // centred z metres north.
+    public static GameObject Ground(string name, float z = 0f)
     {
-        GameObject ground = SceneKit.Make(name, null, new Vector3(0, -5, 0));
+        GameObject ground = SceneKit.Make(name, null, new Vector3(0, -5, z));
         ground.layer = LevelPrefabs.Terrain;
         ground.tag = "Terrain";
         ground.AddComponent<BoxCollider>().size = new Vector3(400, 10, 400);

@@ -1,4 +1,5 @@
-// Stand-in for Unity's NavMeshAgent (engine not rebuilt): walks straight to its destination on the ground plane (y kept).
+// Stand-in for Unity's NavMeshAgent (engine not rebuilt): walks straight to its destination on the ground plane (y kept),
+// only on the navmesh: a step that would leave walkable ground (over the sea, off a boat) is not taken.
 namespace UnityEngine.AI
 {
     public class NavMeshAgent : Behaviour
@@ -16,7 +17,7 @@ namespace UnityEngine.AI
             return true;
         }
 
-        public void Move(Vector3 offset) { transform.position += offset; }
+        public void Move(Vector3 offset) { if (Walkable(transform.position + offset)) transform.position += offset; }
 
         // The point maxDistance along the straight path (or its end); true when the path ends first, like Unity.
         public bool SamplePathPosition(int areaMask, float maxDistance, out NavMeshHit hit)
@@ -39,9 +40,16 @@ namespace UnityEngine.AI
         {
             Vector3 d = Flat();
             float dist = d.magnitude, step = speed * Time.deltaTime;
-            if (dist == 0f) return;
+            Vector3 next = transform.position + (dist > step ? d / dist * step : d);
+            if (dist == 0f || !Walkable(next)) return;
             transform.rotation = Quaternion.LookRotation(d, Vector3.up);
-            transform.position += dist > step ? d / dist * step : d;
+            transform.position = next;
+        }
+
+        // Over the x/z footprint of one of the scene's walkable colliders.
+        static bool Walkable(Vector3 p)
+        {
+            return NavMesh.walkable.Exists(c => c.Live && Mathf.Abs(p.x - c.Center.x) <= c.HalfExtents.x && Mathf.Abs(p.z - c.Center.z) <= c.HalfExtents.z);
         }
     }
 }
