@@ -257,6 +257,8 @@ public class CharacterNavAgent : MonoBehaviour {
 
     protected virtual void OnSpawned() {
         hasReachedBunker = false;
+        isChasing = false;
+        isAttacking = false;
         targetTransform = bunkerTarget.transform;
 
         //Set variance on walk speed
