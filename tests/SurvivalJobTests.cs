@@ -148,6 +148,24 @@ public class SurvivalJobTests
             Assert.True(zone.IsOpen);
             h.WaitFor(() => UnityEngine.Object.FindObjectOfType<Boat>() != null, 30);
             Assert.True(Time.time >= 30f);
+            // The next boat's seated passengers shot: it still sails back and frees its zone, and a
+            // dead one respawned on land walks to the bunker (at a walk, not wading on).
+            boat = UnityEngine.Object.FindObjectOfType<Boat>();
+            zone = UnityEngine.Object.FindObjectsOfType<BoatSpawnZone>().Single(s => s.transform.position.x == boat.transform.position.x);
+            riders = boat.GetComponentsInChildren<Civilian>();
+            for (int i = 0; i < 20 && riders.Any(c => c.IsAlive); i++)
+            {
+                GameHost.LookAt(riders.First(c => c.IsAlive).transform.position);
+                h.Do("tap", "wait 0.5");
+            }
+            Assert.All(riders, c => Assert.False(c.IsAlive));
+            h.WaitFor(() => !boat.gameObject.activeSelf, 30);
+            Assert.True(zone.IsOpen);
+            h.WaitFor(() => riders.Any(c => c.IsAlive && !c.IsOnBoat), 30);
+            Civilian back = riders.First(c => c.IsAlive && !c.IsOnBoat);
+            float far = back.transform.position.magnitude;
+            h.Do("wait 2");
+            Assert.InRange(far - back.transform.position.magnitude, 1f, 4f);
         }
     }
 }
