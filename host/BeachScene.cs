@@ -15,7 +15,7 @@ public static class BeachScene
 
     static void Build()
     {
-        NavMesh.walkable.Add(DesertScene.Ground("BeachSand", -172f).GetComponent<Collider>());
+        NavMesh.walkable = DesertScene.Ground("BeachSand", -172f).GetComponent<Collider>();
         DesertScene.Ground("Sea", 228f);
         Gameplay gameplay = DesertScene.Player("BeachAmbience");
         GameObject.Find("TutorialManager").SetActive(false);

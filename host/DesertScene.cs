@@ -28,7 +28,7 @@ public static class DesertScene
 
     static void Build()
     {
-        NavMesh.walkable.Add(Ground("DesertFloor").GetComponent<Collider>());
+        NavMesh.walkable = Ground("DesertFloor").GetComponent<Collider>();
         Gameplay gameplay = Player("DesertAmbience");
         Managers();
         BunkerSite(Vector3.zero);

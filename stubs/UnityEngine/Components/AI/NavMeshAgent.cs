@@ -8,7 +8,7 @@ namespace UnityEngine.AI
         Vector3 target;
         bool hasPath;
 
-        public Vector3 destination { get { return hasPath ? target : transform.position; } set { SetDestination(value); } }
+        public Vector3 destination { get { return hasPath ? target : transform.position; } }
 
         public bool SetDestination(Vector3 target)
         {
@@ -46,10 +46,11 @@ namespace UnityEngine.AI
             transform.position = next;
         }
 
-        // Over the x/z footprint of one of the scene's walkable colliders.
+        // Over the x/z footprint of the scene's walkable collider.
         static bool Walkable(Vector3 p)
         {
-            return NavMesh.walkable.Exists(c => c.Live && Mathf.Abs(p.x - c.Center.x) <= c.HalfExtents.x && Mathf.Abs(p.z - c.Center.z) <= c.HalfExtents.z);
+            Collider c = NavMesh.walkable;
+            return c != null && Mathf.Abs(p.x - c.Center.x) <= c.HalfExtents.x && Mathf.Abs(p.z - c.Center.z) <= c.HalfExtents.z;
         }
     }
 }
