@@ -13,14 +13,16 @@ public class AttackDistanceTrigger : MonoBehaviour
             Zombie zombie = transform.parent
                 .gameObject.GetComponent<Zombie>();
 
-            zombie.EnterAttack();
+            if (zombie != null)
+                zombie.EnterAttack();
         }
         else if (collider.CompareTag("Zombie"))
         {
             Civilian civi = transform.parent
                 .gameObject.GetComponent<Civilian>();
 
-            civi.EnterAttack();
+            if (civi != null)
+                civi.EnterAttack();
         }
     }
 }

@@ -32,14 +32,14 @@ public class BulletCollider : MonoBehaviour
         {
             float dist = Vector3.Distance(transform.position, col.transform.position);
 
-            // Full damage inside damageEffective * damageRadius, then linear falloff. With radius
-            // 5 and effective 0.5 the gap is 2.5, so a target 4 away gets (5-4)/2.5 = 0.4, and
-            // damage 10 deals 4.
+            // Full damage inside damageEffective * damageRadius, then linear falloff to the edge. With
+            // radius 5 and effective 0.5 the gap is 2.5, so a target 4 away gets (5-4)/(5-2.5) = 0.4,
+            // and damage 10 deals 4.
             float effectiveGap = damageEffective * damageRadius;
             float leftover = 1f;
             if (dist > effectiveGap)
             {
-                leftover = (damageRadius - dist) / effectiveGap;
+                leftover = (damageRadius - dist) / (damageRadius - effectiveGap);
             }
 
             CharacterNavAgent cna = col.gameObject.GetComponent<CharacterNavAgent>();

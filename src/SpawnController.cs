@@ -265,7 +265,9 @@ public class SpawnController : MonoBehaviour
                 sz.enabled = false;
         }
 
-        // Starts a self-repeating top-up check every 3 seconds for the rest of this object's life.
+        // Starts a self-repeating top-up check every 3 seconds for the rest of this object's life,
+        // in place of the one an earlier wave started.
+        CancelInvoke("CheckSpawnMore");
         Invoke("CheckSpawnMore", 3f);
     }
 

@@ -93,6 +93,7 @@ public class SpawnZone : MonoBehaviour {
         else
         {
             this.Spawn();
+            currentWave++;
         }
     }
 

@@ -49,9 +49,8 @@ public class SurvivalModeData
     {
         this.waveData = new List<WaveData>();
 
-        // Each line becomes one wave, so a trailing newline adds an empty line that fails to
-        // parse.
-        string[] tData = tA.text.Split('\n');
+        // Each line becomes one wave; a trailing newline adds no empty wave.
+        string[] tData = tA.text.TrimEnd().Split('\n');
 
         for(int i=0; i<tData.Length; i++)
         {

@@ -24,7 +24,7 @@ public static class UtilityFunctions
 	public static List<T> ShuffleList<T>(this List<T> listToShuffle){
 		for(int i = listToShuffle.Count -1; i > 0; i--)
 		{
-			int rnd = UnityEngine.Random.Range(0,i);
+			int rnd = UnityEngine.Random.Range(0,i+1);
 			T temp = listToShuffle[rnd];
 			listToShuffle[rnd] = listToShuffle[i];
 			listToShuffle[i] = temp;

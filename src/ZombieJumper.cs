@@ -73,6 +73,7 @@ public class ZombieJumper : Zombie
         else
         {
             directionToJump = this.wanderPos - transform.position;
+            naveMeshAgent.enabled = false;
         }
         directionToJump.Normalize();
 

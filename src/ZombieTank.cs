@@ -49,7 +49,7 @@ public class ZombieTank : Zombie
 		}
 
 		//Check if we can charge forward
-		if (this.isAttacking == false && IsChasing == false && currentTimeTillCharge >= timeTillCharge){
+		if (this.isAttacking == false && IsChasing == false && !chargeCollider.activeSelf && currentTimeTillCharge >= timeTillCharge){
 			chargeCollider.SetActive(true);
 			// Charging gives six times the base nav speed.
 			naveMeshAgent.speed = baseSpeed * 6.0f;
@@ -65,6 +65,7 @@ public class ZombieTank : Zombie
 	{
 		chargeCollider.SetActive(false);
 		naveMeshAgent.enabled = true;
+		naveMeshAgent.speed = originalSpeed;
 
 		myRigidBody.isKinematic = true;
 		myRigidBody.velocity =  Vector3.zero;
@@ -81,9 +82,7 @@ public class ZombieTank : Zombie
 	protected override void OnCollisionEnter(Collision col)
 	{
 		base.OnCollisionEnter (col);
-		// Civilians are killed only when the charge timer is exactly zero, which is right after a
-		// reset.
-		if(currentTimeTillCharge == 0.0f && col.gameObject.CompareTag("Civilian")){
+		if(!chargeCollider.activeSelf && col.gameObject.CompareTag("Civilian")){
 			Civilian civ = col.gameObject.GetComponent<Civilian>();
 			civ.TakeDamage(null, 100);
 		}

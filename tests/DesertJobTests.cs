@@ -91,6 +91,16 @@ public class DesertJobTests
             h.Do("swipe right", "wait 1.5", "look Civilian(Clone)", "tap", "wait 1.5");
             Assert.True(Data.CurrentAmountOfCivisKilled >= 1);
             Assert.Contains("SOUND: CiviKilled", h.Output);
+
+            // Blast radius 10 with a full-damage core of 2: a tank (6 hp) just outside the core
+            // loses 5 * 7.8 / 8 = 4 hp.
+            Zombie tank = ZombieFactory.Create(ZombiePoolManager.ZombieType.TANK, new Vector3(-150, 0, 30), Quaternion.identity).GetComponent<Zombie>();
+            BulletCollider blast = BulletPoolManager.Instance.Instantiate(BulletPoolManager.BulletType.RADIUS_COLLIDER, new Vector3(-147.8f, 0, 30), Quaternion.identity).GetComponent<BulletCollider>();
+            blast.GetComponent<SphereCollider>().radius = blast.damageRadius = 10f;
+            blast.damage = 5;
+            blast.damageEffective = 0.2f;
+            h.Do("wait 0.1");
+            Assert.Equal(2f / 6f, tank.GetHealthPercentage(), 3);
         }
     }
 

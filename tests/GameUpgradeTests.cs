@@ -131,6 +131,7 @@ public class GameUpgradeTests
                     ahead = new[] { Spawn(ZombiePoolManager.ZombieType.NORMAL, x + 2.5f, 0.5f, "Ahead"), Spawn(ZombiePoolManager.ZombieType.NORMAL, x + 3f, -0.5f, "Ahead") };
                     h.Do("wait 0.02");
                     Assert.Equal(new[] { 2, 2 }, ahead.Select(z => z.NearestNeighborCount));
+                    Assert.Equal(1, HostSession.Pending("OnChargingOver"));
                 }
                 knocked |= ahead != null && ahead.All(z => !z.GetComponent<NavMeshAgent>().enabled && !z.GetComponent<Rigidbody>().isKinematic);
             }
@@ -143,6 +144,11 @@ public class GameUpgradeTests
             Assert.True(knocked);
             Assert.All(ahead, z => Assert.True(Math.Abs(z.transform.position.z) > 1.5f && z.GetComponent<NavMeshAgent>().enabled));
             Assert.All(ahead, z => Assert.True(z.NearestNeighborCount < 2));
+            // Not charging, the tank crushes a civilian it runs into at once.
+            Assert.Null(h.Find("Tank/ChargeCollider"));
+            Civilian civ = CivilianPoolManager.Instance.Instantiate(tank.transform.position + new Vector3(0.5f, 0, 0), Quaternion.identity).GetComponent<Civilian>();
+            h.Do("wait 0.02");
+            Assert.False(civ.IsAlive);
         }
     }
 

@@ -40,6 +40,13 @@ public sealed class HostSession : IDisposable
         typeof(SpawnController).GetField("random", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new System.Random(1));
     }
 
+    // How many calls by that name Invoke has queued and not yet made.
+    public static int Pending(string method)
+    {
+        var invokes = (System.Collections.IEnumerable)typeof(Engine).GetField("invokes", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        return invokes.Cast<object>().Count(i => (string)i.GetType().GetField("name").GetValue(i) == method);
+    }
+
     public static T[] Alive<T>() where T : CharacterNavAgent
     {
         return UnityEngine.Object.FindObjectsOfType<T>().Where(a => a.IsAlive).ToArray();

@@ -62,6 +62,17 @@ public class SurvivalJobTests
             h.Do("wait 8");
             Assert.Equal("Wave 3\nGet Ready.", Banner);
             Assert.Contains("TEXT WaveIntro/WaveInfo: Refueling...", h.Output);
+            // One top-up check runs, whatever the wave; a wandering jumper leaves its agent to leap.
+            Assert.Equal(1, HostSession.Pending("CheckSpawnMore"));
+            bool leapt = false;
+            for (int i = 0; i < 100 && !leapt; i++)
+            {
+                h.Do("wait 0.1");
+                leapt = HostSession.Alive<ZombieJumper>().Any(j => !j.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled && !j.GetComponent<Rigidbody>().isKinematic);
+            }
+            Assert.True(leapt);
+            // The zones' shuffle can leave an order as it was.
+            Assert.Contains(Enumerable.Range(0, 50), i => new System.Collections.Generic.List<int> { 0, 1 }.ShuffleList()[0] == 0);
         }
     }
 

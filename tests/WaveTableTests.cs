@@ -11,7 +11,7 @@ public class WaveTableTests
     public void RowsReadAndLastWaveReused()
     {
         Engine.Reset();
-        string[] lines = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "SurvivalModeData_Agg.txt")).Split('\n');
+        string[] lines = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Resources", "SurvivalModeData_Agg.txt"));
         for (int i = 0; i < lines.Length; i++)
         {
             string[] cols = lines[i].Split('\t');
