@@ -86,15 +86,15 @@ public class SpriteAnimation
             if(frameTimer <= -fps)
             {
                 currentFrame--;
-                // Reverse play stops at frame 0, so a non-looping reverse clip ends at the first
-                // frame.
+                // A non-looping reverse clip ends at the first frame; a looping one wraps from the
+                // first frame to the last.
                 if(currentFrame <= 0)
                 {
                     if (!loop)
                     {
                         isPlaying = false;
                     }
-                    currentFrame = 0;
+                    currentFrame = loop && currentFrame < 0 ? spriteFrames.Count - 1 : 0;
                 }
                 frameTimer = 0;
             }

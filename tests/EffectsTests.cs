@@ -117,6 +117,24 @@ public class EffectsTests
             h.Do("wait 0.3");
             Assert.InRange(Frame(crosshair), 1, full - 1);
 
+            // A looping clip played backwards wraps from its first frame to its last.
+            Image spinner = SceneKit.Image("Spinner", null, Color.white);
+            SpriteAnimation spin = new SpriteAnimation();
+            SceneKit.Set(spin, "loop", true);
+            SceneKit.Set(spin, "spriteFrames", LevelPrefabs.Frames("Spin", 3));
+            SpriteAnimationManager spinAnim = spinner.gameObject.AddComponent<SpriteAnimationManager>();
+            SceneKit.Set(spinAnim, "image", spinner);
+            SceneKit.Set(spinAnim, "animations", new[] { spin });
+            h.Do("wait 0.02");
+            spinAnim.Speed = -1f;
+            var spun = new System.Collections.Generic.HashSet<int>();
+            for (int i = 0; i < 15; i++)
+            {
+                h.Do("wait 0.02");
+                spun.Add(Frame(spinner));
+            }
+            Assert.Equal(new[] { 0, 1, 2 }, spun.OrderBy(f => f));
+
             // GameFXController places its effect where asked.
             GameFXController.Instance.PlayZombieDeath(new Vector3(5, 0, 5));
             Assert.Contains(Engine.AllGameObjects, g => g.name == "ZombieDeathFX(Clone)" && g.transform.position == new Vector3(5, 0, 5));
