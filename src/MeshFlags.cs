@@ -1,5 +1,5 @@
 /// <summary>
-/// Values combine with bitwise OR; All is 31, the union of the single bits 1 to 16.
+/// Values combine with bitwise OR; All is 63, the union of the single bits 1 to 32.
 /// </summary>
 [System.Flags]
 public enum MeshFlags
@@ -10,6 +10,6 @@ public enum MeshFlags
     Color = 4,
     Speed = 8,
     Surface = 16,
-    Seed = 28,
-    All = 31,
+    Seed = 32,
+    All = 63,
 }

@@ -134,6 +134,10 @@ public class EffectsTests
                 spun.Add(Frame(spinner));
             }
             Assert.Equal(new[] { 0, 1, 2 }, spun.OrderBy(f => f));
+            // Seed is a flag of its own: Color, Speed and Surface neither hold it nor lose theirs when it is cleared.
+            MeshFlags mask = MeshFlags.Color | MeshFlags.Speed | MeshFlags.Surface;
+            Assert.False(mask.HasFlag(MeshFlags.Seed));
+            Assert.Equal(mask, mask & ~MeshFlags.Seed);
 
             // GameFXController places its effect where asked.
             GameFXController.Instance.PlayZombieDeath(new Vector3(5, 0, 5));
