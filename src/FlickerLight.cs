@@ -44,8 +44,7 @@ public class FlickerLight : MonoBehaviour {
             t += Time.deltaTime;
         }
 
-        // Starts the next flicker by nesting a new call, so the chain of coroutines grows for as
-        // long as the light exists.
-        yield return RandomFlicker();
+        // Starts the next flicker as a coroutine of its own, and this one ends.
+        StartCoroutine(RandomFlicker());
     }
 }
