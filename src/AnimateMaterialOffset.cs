@@ -14,6 +14,7 @@ public class AnimateMaterialOffset : MonoBehaviour
 
     private float m_timer;
     private Material material;
+    private Material[] materials;
     private int numFrames;
     public int rowIdx;      // The current row index of the uv
     public int columnIdx;   // The current column index of the uv
@@ -23,7 +24,8 @@ public class AnimateMaterialOffset : MonoBehaviour
         numFrames = numRows * numColumns;
         // Using .materials makes a copy of the material for this renderer, so other objects
         // sharing the original do not animate.
-        material = GetComponent<Renderer> ().materials[materialIdx];
+        materials = GetComponent<Renderer> ().materials;
+        material = materials[materialIdx];
         SetMatOffset (0.0f, 0.0f);
     }
 
@@ -54,5 +56,12 @@ public class AnimateMaterialOffset : MonoBehaviour
     private void SetMatOffset(float x, float y)
     {
         material.SetTextureOffset ("_MainTex", new Vector2 (x, y));
+    }
+
+    private void OnDestroy ()
+    {
+        // The copies made in Awake belong to this object and go with it.
+        foreach (Material m in materials)
+            Destroy (m);
     }
 }
