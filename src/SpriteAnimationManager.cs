@@ -21,6 +21,7 @@ public class SpriteAnimationManager : MonoBehaviour
             return;
 
         SpriteAnimation prevAnim = currentAnimation;
+        currentAnimation = null;
         for (int i = 0; i < animations.Count; i++)
         {
             // When several animations share a name, the last match wins.
@@ -30,10 +31,10 @@ public class SpriteAnimationManager : MonoBehaviour
             }
         }
 
-        // An unknown name keeps the previous animation and only logs an error when none was ever
-        // set.
+        // An unknown name logs an error and leaves the previous animation untouched.
         if(currentAnimation == null)
         {
+            currentAnimation = prevAnim;
             // Couldn't find animation or default animation.
             Debug.LogError("No Animations of name: " + name + " was found!");
             return;
