@@ -256,8 +256,8 @@ public class MenuScreen : MonoBehaviour
 
 
         currentPanels.Clear();
-        // The list records missionPanel although gameModePanel is shown after this call.
-        currentPanels.Add(missionPanel);
+        currentPanels.Add(gameModePanel);
+        currentPanels.Add(mainMenuLoadingBall);
     }
 
     public void IAPMenuPressed()

@@ -193,6 +193,14 @@ public class MenuJobTests
             Assert.Equal("COMMAND CONSOLE", h.Text("Canvas/Header"));
             Assert.NotNull(h.Find("UpgradeButton"));
             Assert.Null(h.Find("GuideSlide"));
+
+            // From the level list back to the modes, the guide hides and restores the mode panel.
+            h.Do("click MissionButton", "wait 1.2", "click BunkerDefenseButton", "wait 1.2", "click MissionBackButton", "wait 1.2");
+            h.Do("click Canvas/Mask/TutorialQButton", "wait 0.6");
+            Assert.Null(h.Find("GameModePanel"));
+            h.Do("click BackButton", "wait 0.6");
+            Assert.NotNull(h.Find("GameModePanel"));
+            Assert.Null(h.Find("MissionPanel"));
         }
     }
 
