@@ -246,7 +246,7 @@ public class MenuScreen : MonoBehaviour
             return;
         }
 
-        currentPanelHeaderName = headerText.text = "COMMAND CONSOLE";
+        currentPanelHeaderName = headerText.text = "LEVEL SELECT";
         StartCoroutine(BlockTransitions(missionPanel.tweenDur + upgradeButton.tweenDur));
 
         missionPanel.Animate(false, 0);
