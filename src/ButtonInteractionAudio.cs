@@ -44,7 +44,7 @@ public class ButtonInteractionAudio : MonoBehaviour, IPointerEnterHandler, IPoin
 
     var src = LSPool.instance.SpawnAudio(onClickSound, position);
 
-    if (playAtLocation)
+    if (playAtLocation && src != null)
     {
       src.spatialBlend = 1.0f;
       src.minDistance = 1.0f;
