@@ -370,6 +370,13 @@ public class MenuScreen : MonoBehaviour
 
 	public void GameModeSelected(string gameMode)
 	{
+        if (transitionInProgress)
+        {
+            return;
+        }
+
+        StartCoroutine(BlockTransitions(gameModePanel.tweenDur + missionPanel.tweenDur));
+
 		// gameMode must match an eGameMode name exactly, case included. Enum.Parse throws on any
 		// other string.
 		Gameplay.GAME_MODE = (Gameplay.eGameMode)System.Enum.Parse(typeof(Gameplay.eGameMode), gameMode);
