@@ -237,6 +237,7 @@ public class MenuScreen : MonoBehaviour
         currentPanels.Clear();
         currentPanels.Add(upgradeButton);
         currentPanels.Add(missionButton);
+        currentPanels.Add(mainMenuLoadingBall);
     }
 
     public void ExitMissionMenu()
@@ -425,6 +426,7 @@ public class MenuScreen : MonoBehaviour
 
         currentPanels.Clear();
         currentPanels.Add(missionPanel);
+        currentPanels.Add(mainMenuLoadingBall);
 		
 	}
 
