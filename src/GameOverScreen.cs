@@ -132,8 +132,10 @@ public class GameOverScreen : MonoBehaviour
       currentCoins = totalCoins;
     }
 
-    // Time eases toward its total with no snap, so it approaches the total without a final jump.
+    // Time eases toward its total and snaps within 0.5, so the floored seconds reach the total.
     currentTime += (totalTime - currentTime) * speed * Time.deltaTime;
+    if (Mathf.Abs(totalTime - currentTime) <= 0.5f)
+      currentTime = totalTime;
 
     zombiesKilledText.text = ((int)currentZombiesKilled).ToString();
     humansSavedText.text = ((int)currentHumansSaved).ToString();
