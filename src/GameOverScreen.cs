@@ -338,15 +338,15 @@ public class GameOverScreen : MonoBehaviour
     {
       string sceneName = AnalyticsConstants.GetSceneName(SceneManager.GetActiveScene().name);
 
-      // Uses the animated time, which may still be short of the full total if the player leaves
+      // Uses the totals, not the animated counters, which may still be short if the player leaves
       // early.
-      int minutes = Mathf.FloorToInt(currentTime / 60F);
-      int seconds = Mathf.FloorToInt(currentTime - minutes * 60);
+      int minutes = Mathf.FloorToInt(totalTime / 60F);
+      int seconds = Mathf.FloorToInt(totalTime - minutes * 60);
       string formattedTime = string.Format("{0:0}:{1:00}", minutes, seconds);
 
-      GoogleAnalyticsV3.instance.LogEvent(sceneName, AnalyticsConstants.TotalTime, formattedTime, (long)currentTime);
-      GoogleAnalyticsV3.instance.LogEvent(sceneName, AnalyticsConstants.KillCount, AnalyticsConstants.KillCount + " - " + sceneName , (long)currentZombiesKilled);
-      GoogleAnalyticsV3.instance.LogEvent(sceneName, AnalyticsConstants.CurrencyEarned, AnalyticsConstants.CurrencyEarned + " - " + sceneName , (long)currentCoins);
+      GoogleAnalyticsV3.instance.LogEvent(sceneName, AnalyticsConstants.TotalTime, formattedTime, (long)totalTime);
+      GoogleAnalyticsV3.instance.LogEvent(sceneName, AnalyticsConstants.KillCount, AnalyticsConstants.KillCount + " - " + sceneName , (long)totalZombiesKilled);
+      GoogleAnalyticsV3.instance.LogEvent(sceneName, AnalyticsConstants.CurrencyEarned, AnalyticsConstants.CurrencyEarned + " - " + sceneName , (long)totalCoins);
     }
   }
 }
