@@ -237,6 +237,7 @@ public class MenuScreen : MonoBehaviour
         currentPanels.Clear();
         currentPanels.Add(upgradeButton);
         currentPanels.Add(missionButton);
+        currentPanels.Add(mainMenuLoadingBall);
     }
 
     public void ExitMissionMenu()
@@ -246,7 +247,7 @@ public class MenuScreen : MonoBehaviour
             return;
         }
 
-        currentPanelHeaderName = headerText.text = "COMMAND CONSOLE";
+        currentPanelHeaderName = headerText.text = "LEVEL SELECT";
         StartCoroutine(BlockTransitions(missionPanel.tweenDur + upgradeButton.tweenDur));
 
         missionPanel.Animate(false, 0);
@@ -256,8 +257,8 @@ public class MenuScreen : MonoBehaviour
 
 
         currentPanels.Clear();
-        // The list records missionPanel although gameModePanel is shown after this call.
-        currentPanels.Add(missionPanel);
+        currentPanels.Add(gameModePanel);
+        currentPanels.Add(mainMenuLoadingBall);
     }
 
     public void IAPMenuPressed()
@@ -370,6 +371,13 @@ public class MenuScreen : MonoBehaviour
 
 	public void GameModeSelected(string gameMode)
 	{
+        if (transitionInProgress)
+        {
+            return;
+        }
+
+        StartCoroutine(BlockTransitions(gameModePanel.tweenDur + missionPanel.tweenDur));
+
 		// gameMode must match an eGameMode name exactly, case included. Enum.Parse throws on any
 		// other string.
 		Gameplay.GAME_MODE = (Gameplay.eGameMode)System.Enum.Parse(typeof(Gameplay.eGameMode), gameMode);
@@ -418,6 +426,7 @@ public class MenuScreen : MonoBehaviour
 
         currentPanels.Clear();
         currentPanels.Add(missionPanel);
+        currentPanels.Add(mainMenuLoadingBall);
 		
 	}
 
