@@ -135,7 +135,9 @@ public class GameOverScreen : MonoBehaviour
     // Time eases toward its total and snaps within 0.5, so the floored seconds reach the total.
     currentTime += (totalTime - currentTime) * speed * Time.deltaTime;
     if (Mathf.Abs(totalTime - currentTime) <= 0.5f)
+    {
       currentTime = totalTime;
+    }
 
     zombiesKilledText.text = ((int)currentZombiesKilled).ToString();
     humansSavedText.text = ((int)currentHumansSaved).ToString();
