@@ -96,6 +96,7 @@ public class AdJobTests
         using (HostSession h = Start(server.Url, NewDataDir()))
         {
             Until(h, () => LucidAds.instance.IsInitialized());
+            VARSSv2 machine = LucidAds.instance.adMachine;
             PlayToGameOver(h, 5);
             h.Do("click DoubleEarningsButton");
             WatchAd(h, "8");
@@ -110,6 +111,11 @@ public class AdJobTests
             h.Do("click MenuButton");
             WatchAd(h, "5");
             Until(h, () => GameHost.SceneName == GameScenes.MainMenu);
+            // The menu's LucidAds copy goes; the kept one keeps its machine (no second launch).
+            h.Do("wait 1");
+            Assert.Single(UnityEngine.Object.FindObjectsOfType<LucidAds>());
+            Assert.Same(machine, LucidAds.instance.adMachine);
+            Assert.Single(h.Output.Split('\n'), l => l.Contains("POST /api/launch"));
         }
     }
 

@@ -8,7 +8,7 @@ namespace TortaZa
     {
         /// <summary>
         /// Set only by the first LucidAds whose Awake has an application ID; other code reaches the
-        /// ad machine through this.
+        /// ad machine through this. Later ones with an application ID destroy themselves.
         /// </summary>
         public static LucidAds instance = null;
         public VARSSv2 adMachine;
@@ -42,6 +42,11 @@ namespace TortaZa
                 if (instance == null)
                 {
                     instance = this;
+                }
+                else
+                {
+                    Destroy(gameObject);
+                    return;
                 }
 
                 Initialize(applicationID);
