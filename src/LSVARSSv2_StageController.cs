@@ -119,6 +119,18 @@ public class VARSSv2_StageController : MonoBehaviour
 
         while (!mPlayerIsReady)
         {
+            // A load error (OnError) ends the ad unplayed: no reports, the game view comes back and
+            // the callback runs.
+            if (!isPlayingAD)
+            {
+                gameCamObj.SetActive(true);
+                CleanUpADScene();
+                yield return new WaitForSeconds(gameCamFader.FadeInScreen());
+                if (callback != null)
+                    callback();
+                adMachine.isPlayingAD = false;
+                yield break;
+            }
             yield return null;
         }
 
@@ -136,7 +148,7 @@ public class VARSSv2_StageController : MonoBehaviour
         // play the video and wait for first frame
         current_MPlayer.Play();
 
-        while (!mFrameReady)
+        while (!mFrameReady && isPlayingAD)
         {
             yield return null;
         }
@@ -320,6 +332,8 @@ public class VARSSv2_StageController : MonoBehaviour
     {
 
         LSLog.LogError("mPlayer: Code--" + errorCode.ToString() + "  Info--" + errorCodeExtra.ToString());
+        // The video cannot play: the ad ends as StopADPlay ends it.
+        isPlayingAD = false;
     }
 
     List<TortaZa.VARSSv2.EyeTrackData> _trackingData;

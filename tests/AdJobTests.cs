@@ -140,6 +140,16 @@ public class AdJobTests
             h.Do("gaze Billboard", "wait 1", "gaze");
             Until(h, () => h.Output.Contains("AD SERVER: POST /api/hover -> 200 sessionID="
                 + LucidAds.instance.adMachine.GetSessionID() + " campaignID=" + MenuAds.BillboardCampaign));
+
+            // The cached videos gone: the player's load error ends the ad unplayed, the reward is given.
+            foreach (VARSSv2EntryData entry in LucidAds.instance.GetSessionEntries())
+                File.Delete(entry.GetVarssFileLocation());
+            PlayToGameOver(h, 5);
+            h.Do("click DoubleEarningsButton", "wait 3");
+            Assert.Contains("ERROR: mPlayer: Code--MEDIA_ERROR_UNKNOWN", h.Output);
+            Assert.Equal("EndGameCamera", Camera.main?.name);
+            Assert.Equal(8, Gameplay.Instance.ZombieCash);
+            Assert.DoesNotContain("/api/ad/play", h.Output);
         }
     }
 
