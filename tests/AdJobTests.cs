@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 using TortaZa;
 using UnityEngine;
@@ -150,6 +151,28 @@ public class AdJobTests
             Assert.Equal("EndGameCamera", Camera.main?.name);
             Assert.Equal(8, Gameplay.Instance.ZombieCash);
             Assert.DoesNotContain("/api/ad/play", h.Output);
+        }
+
+        // Two campaigns of one video URL, a third whose video is missing (404): the launch answered here,
+        // as the stand-in names each video by its campaign.
+        using (AdServer server = Server())
+        using (HttpListener launch = new HttpListener())
+        {
+            string url = "http://127.0.0.1:" + FreePort() + "/", video = server.Url + "videos/jeep-tour-360.mp4";
+            Func<string, string, string> entry = (id, at) => "{\"id\": \"" + id + "\", \"videoURL\": \"" + at + "\", \"adType\": \"Standard2D\", \"displayRate\": 5}";
+            byte[] answer = Encoding.UTF8.GetBytes("[" + entry("jeep-tour-360", video) + ", " + entry("jeep-tour-winter", video)
+                + ", " + entry("gone", server.Url + "videos/gone.mp4") + "]");
+            launch.Prefixes.Add(url);
+            launch.Start();
+            launch.GetContextAsync().ContinueWith(t => { t.Result.Response.OutputStream.Write(answer, 0, answer.Length); t.Result.Response.Close(); });
+            using (HostSession h = Start(url, NewDataDir()))
+            {
+                Until(h, () => h.Output.Contains("LOG: Download Completed: gone"));
+                VARSSv2EntryData[] entries = LucidAds.instance.GetSessionEntries();
+                Assert.Equal(new[] { true, true, false }, Array.ConvertAll(entries, e => e.isDownloaded));
+                Assert.Equal(AdServer.VideoBytes, new FileInfo(entries[0].GetVarssFileLocation()).Length);
+                Assert.Equal(AdServer.VideoBytes, new FileInfo(entries[1].GetVarssFileLocation()).Length);
+            }
         }
     }
 

@@ -284,8 +284,8 @@ namespace TortaZa
 
 				foreach (var entry in entriesInSession) {
 					if (!entry.isDownloaded) {
-						// Keyed by video URL; two entries with the same URL make Add throw.
-						downloadQueue.Add (entry.videoURL, entry);
+						// Keyed by campaign id: each entry has its own file, even with a shared URL.
+						downloadQueue.Add (entry.id, entry);
 					} else {
 						downloaded.Add (entry.GetVarssFileLocation ());
 					}
@@ -376,7 +376,7 @@ namespace TortaZa
 					yield return null;
 				}
 
-				if (!string.IsNullOrEmpty (webRequest.error)) {
+				if (!string.IsNullOrEmpty (webRequest.error) || webRequest.responseCode != 200) {
 					Debug.Log ("Error: " + webRequest.error);
 				} else {
 					// Once the file is downloaded, update the entry object to reflect that.
