@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 using TortaZa;
 using UnityEngine;
@@ -96,6 +97,7 @@ public class AdJobTests
         using (HostSession h = Start(server.Url, NewDataDir()))
         {
             Until(h, () => LucidAds.instance.IsInitialized());
+            VARSSv2 machine = LucidAds.instance.adMachine;
             PlayToGameOver(h, 5);
             h.Do("click DoubleEarningsButton");
             WatchAd(h, "8");
@@ -110,6 +112,11 @@ public class AdJobTests
             h.Do("click MenuButton");
             WatchAd(h, "5");
             Until(h, () => GameHost.SceneName == GameScenes.MainMenu);
+            // The menu's LucidAds copy goes; the kept one keeps its machine (no second launch).
+            h.Do("wait 1");
+            Assert.Single(UnityEngine.Object.FindObjectsOfType<LucidAds>());
+            Assert.Same(machine, LucidAds.instance.adMachine);
+            Assert.Single(h.Output.Split('\n'), l => l.Contains("POST /api/launch"));
         }
     }
 
@@ -134,6 +141,38 @@ public class AdJobTests
             h.Do("gaze Billboard", "wait 1", "gaze");
             Until(h, () => h.Output.Contains("AD SERVER: POST /api/hover -> 200 sessionID="
                 + LucidAds.instance.adMachine.GetSessionID() + " campaignID=" + MenuAds.BillboardCampaign));
+
+            // The cached videos gone: the player's load error ends the ad unplayed, the reward is given.
+            foreach (VARSSv2EntryData entry in LucidAds.instance.GetSessionEntries())
+                File.Delete(entry.GetVarssFileLocation());
+            PlayToGameOver(h, 5);
+            h.Do("click DoubleEarningsButton", "wait 3");
+            Assert.Contains("ERROR: mPlayer: Code--MEDIA_ERROR_UNKNOWN", h.Output);
+            Assert.Equal("EndGameCamera", Camera.main?.name);
+            Assert.Equal(8, Gameplay.Instance.ZombieCash);
+            Assert.DoesNotContain("/api/ad/play", h.Output);
+        }
+
+        // Two campaigns of one video URL, a third whose video is missing (404): the launch answered here,
+        // as the stand-in names each video by its campaign.
+        using (AdServer server = Server())
+        using (HttpListener launch = new HttpListener())
+        {
+            string url = "http://127.0.0.1:" + FreePort() + "/", video = server.Url + "videos/jeep-tour-360.mp4";
+            Func<string, string, string> entry = (id, at) => "{\"id\": \"" + id + "\", \"videoURL\": \"" + at + "\", \"adType\": \"Standard2D\", \"displayRate\": 5}";
+            byte[] answer = Encoding.UTF8.GetBytes("[" + entry("jeep-tour-360", video) + ", " + entry("jeep-tour-winter", video)
+                + ", " + entry("gone", server.Url + "videos/gone.mp4") + "]");
+            launch.Prefixes.Add(url);
+            launch.Start();
+            launch.GetContextAsync().ContinueWith(t => { t.Result.Response.OutputStream.Write(answer, 0, answer.Length); t.Result.Response.Close(); });
+            using (HostSession h = Start(url, NewDataDir()))
+            {
+                Until(h, () => h.Output.Contains("LOG: Download Completed: gone"));
+                VARSSv2EntryData[] entries = LucidAds.instance.GetSessionEntries();
+                Assert.Equal(new[] { true, true, false }, Array.ConvertAll(entries, e => e.isDownloaded));
+                Assert.Equal(AdServer.VideoBytes, new FileInfo(entries[0].GetVarssFileLocation()).Length);
+                Assert.Equal(AdServer.VideoBytes, new FileInfo(entries[1].GetVarssFileLocation()).Length);
+            }
         }
     }
 
