@@ -47,8 +47,8 @@ public class BunkerDetection : MonoBehaviour
                 {
                     // Played at the main camera with slight pitch variation; the main camera may
                     // be missing during scene changes.
-                    AudioSource lp = LSPool.instance.SpawnAudio(soundZombieWithinProximity, Camera.main.transform.position, null, Random.Range(0.9f, 1.1f), 0.25f);
-                    lp.spatialBlend = 0.1f;
+                    AudioSource src = LSPool.instance.SpawnAudio(soundZombieWithinProximity, Camera.main.transform.position, null, Random.Range(0.9f, 1.1f), 0.25f);
+                    src.spatialBlend = 0.1f;
                 }
             }
                        

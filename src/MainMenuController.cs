@@ -59,8 +59,8 @@ public class MainMenuController : MonoBehaviour
 
     if (GoogleAnalyticsV3.instance != null)
     {
-      string sceneName2 = AnalyticsConstants.GetSceneName(sceneName);
-      GoogleAnalyticsV3.instance.LogEvent("Map Selected", sceneName2 + " - Mission Selected", sceneName2, 1);
+      string levelName = AnalyticsConstants.GetSceneName(sceneName);
+      GoogleAnalyticsV3.instance.LogEvent("Map Selected", levelName + " - Mission Selected", levelName, 1);
     }
 
     StartCoroutine(UtilityFunctions.FadeOutLoadScene(screenFader, sceneName));

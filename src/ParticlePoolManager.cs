@@ -42,9 +42,9 @@ public class ParticlePoolManager : PoolManager
     /// Each type maps to one prefab, all parented under this pool. An unknown type returns null,
     /// which makes ParticleFactory throw.
     /// </summary>
-    public GameObject Instantiate(ParticleType bulletType, Vector3 position, Quaternion rotation)
+    public GameObject Instantiate(ParticleType particleType, Vector3 position, Quaternion rotation)
     {
-        switch (bulletType)
+        switch (particleType)
         {
             case ParticleType.SM_EXPLOSION:
                 return m_pool.Spawn(m_30mmExplosionPrefab.transform, position, rotation, transform).gameObject;

@@ -277,9 +277,9 @@ public class SpawnController : MonoBehaviour
         {
             // Spawns the shortfall at once, one zombie at a time at random respawners, with types
             // drawn from the wave's percentages.
-            int otEm = SurvivalModeData.Instance.GetCurrentWave().GetMaxZombies() - ZombieData.Instance.CurrentZombies;
+            int shortfall = SurvivalModeData.Instance.GetCurrentWave().GetMaxZombies() - ZombieData.Instance.CurrentZombies;
 
-            for(int i=0; i<otEm; i++)
+            for(int i=0; i<shortfall; i++)
             {
                 ZDWaveSpawner zd = zombieSpawns[UnityEngine.Random.Range(0, zombieSpawns.Count)].GetComponent<ZDWaveSpawner>();
 

@@ -182,9 +182,9 @@ public class Zombie : CharacterNavAgent
 		if (soundDeath && !isAuto)
 		{
 			//Play death sound at a random pitch
-			AudioSource temp = LSPool.instance.SpawnAudio(soundDeath, Camera.main.transform.position, null, Random.Range(0.7f, 1f), 1f);
-			temp.volume = 0.2f;
-			temp.spatialBlend = 0.1f;
+			AudioSource src = LSPool.instance.SpawnAudio(soundDeath, Camera.main.transform.position, null, Random.Range(0.7f, 1f), 1f);
+			src.volume = 0.2f;
+			src.spatialBlend = 0.1f;
 		}
 
 		// Stop determing if there are zombies getting into bunker proximity

@@ -36,10 +36,10 @@ public class ZombiePoolManager : PoolManager {
 	/// Only zombies actually spawned are tracked in activeZombies; NONE returns null and adds
 	/// nothing.
 	/// </summary>
-	public GameObject Instantiate(ZombieType bulletType, Vector3 position, Quaternion rotation) {
+	public GameObject Instantiate(ZombieType zombieType, Vector3 position, Quaternion rotation) {
 		GameObject instantiatedZombie = null;
 
-		switch (bulletType) {
+		switch (zombieType) {
 			case ZombieType.NORMAL:
 				instantiatedZombie = m_pool.Spawn(m_NormalZombiePrefab.transform, position, rotation, transform).gameObject;
 				break;

@@ -94,7 +94,7 @@ public class ZombieSaveManager : MonoBehaviour
 
     public void UpdateCurrency(int delta)
     {
-        int updatedDelta = Currency + delta;
+        int updatedCurrency = Currency + delta;
 
         // Any spend resets difficulty to level 1 in the same save as the new balance; a zero delta
         // does not reset it.
@@ -105,7 +105,7 @@ public class ZombieSaveManager : MonoBehaviour
         }
 
         // No lower bound is enforced, so the balance can go negative if delta is larger than it.
-        SetInt(CurrencySaveKey, updatedDelta);
+        SetInt(CurrencySaveKey, updatedCurrency);
 
         CommitSave();
     }

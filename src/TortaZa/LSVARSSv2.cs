@@ -530,13 +530,13 @@ namespace TortaZa
 		public bool WillAdPlay (bool incrementAdPlay = false)
 		{
 			// Read before incrementing, so the answer matches the state before this request.
-			bool a = sessionData.TimeForAdToPlay;
+			bool timeForAdToPlay = sessionData.TimeForAdToPlay;
 
 			if (incrementAdPlay) {
 				sessionData.IncrementRequests ();
 			}
 
-			return a;
+			return timeForAdToPlay;
 		}
 
 		public void AdPlay ()
