@@ -88,9 +88,9 @@ public class Bullet : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        // Only triggers on layers 8 or 9 detonate it; other triggers are passed through.
-        if (other.gameObject.layer == 8 ||
-            other.gameObject.layer == 9)
+        // Only triggers on the zombie or civilian layer detonate it; others are passed through.
+        if (other.gameObject.layer == (int)Layer.SOLDIERS ||
+            other.gameObject.layer == (int)Layer.SOLDIER_SELECTED)
         {
             Dead();
         }
@@ -98,8 +98,8 @@ public class Bullet : MonoBehaviour
 
     void OnTriggerStay(Collider other)
     {
-        if (other.gameObject.layer == 8 ||
-            other.gameObject.layer == 9)
+        if (other.gameObject.layer == (int)Layer.SOLDIERS ||
+            other.gameObject.layer == (int)Layer.SOLDIER_SELECTED)
         {
             if (!hasCollided)
             {

@@ -288,7 +288,7 @@ public class CharacterNavAgent : MonoBehaviour {
     public float GetHealthPercentage() {
         // Divides by hpTotal, which comes from the serialized hp; a serialized hp of 0 would make
         // this divide by zero.
-        return (float)hp / (float)hpTotal;
+        return (float)hp / hpTotal;
     }
 
     protected virtual void HeadToRandomPosition() {

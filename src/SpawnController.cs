@@ -318,7 +318,7 @@ public class SpawnController : MonoBehaviour
             (count > max - min && max - min > 0))
         {
             throw new ArgumentOutOfRangeException("Range " + min + " to " + max +
-                                " (" + ((Int64)max - (Int64)min) + " values), or count " + count + " is illegal");
+                                " (" + ((Int64)max - min) + " values), or count " + count + " is illegal");
         }
 
         // generate count random values.

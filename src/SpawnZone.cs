@@ -160,7 +160,7 @@ public class SpawnZone : MonoBehaviour {
             }
             // For example, an increase of 4 adds 0.25 each time, so the civilian count goes up by
             // one every 4 spawns.
-            this.currentCivilianCount += (1f / (float)this.CivilianIncreaseOnEveryWave);
+            this.currentCivilianCount += (1f / this.CivilianIncreaseOnEveryWave);
         }
         else
         {
@@ -176,7 +176,7 @@ public class SpawnZone : MonoBehaviour {
                         break;
                     }
                 }
-                this.currentZombieWalkerCount += (1f / (float)this.ZombieWalkerIncreaseOnEveryWave);
+                this.currentZombieWalkerCount += (1f / this.ZombieWalkerIncreaseOnEveryWave);
             }
 
             // A cap reached during one loop stops the following zombie types from spawning.
@@ -195,7 +195,7 @@ public class SpawnZone : MonoBehaviour {
                         break;
                     }
                 }
-                this.currentZombieJumperCount += (1f / (float)this.ZombieJumperIncreaseOnEveryWave);
+                this.currentZombieJumperCount += (1f / this.ZombieJumperIncreaseOnEveryWave);
             }
 
             if (!ZombieData.Instance.CanSpawn())
@@ -213,7 +213,7 @@ public class SpawnZone : MonoBehaviour {
                         break;
                     }
                 }
-                this.currentZombieTankCount += (1f / (float)this.ZombieTankIncreaseOnEveryWave);
+                this.currentZombieTankCount += (1f / this.ZombieTankIncreaseOnEveryWave);
             }
         }
     }

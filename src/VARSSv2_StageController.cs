@@ -177,7 +177,7 @@ public class VARSSv2_StageController : MonoBehaviour
         {
             // Value exchange counts down the whole video, capped at 60 s, e.g. 45000 ms gives 45,
             // 90000 ms gives 60.
-            forcedTime = duration/1000 > 60 ? 60 : (int) duration/1000;
+            forcedTime = duration/1000 > 60 ? 60 : duration/1000;
             trueForceTime = forcedTime;
         }
 
