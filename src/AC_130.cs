@@ -68,8 +68,7 @@ public class AC_130 : MonoBehaviour
         transform.rotation *= Quaternion.AngleAxis(-45.0f, Vector3.forward);
 
         // The turret aims at the point pivotPosition.y + 5 units along the camera's view.
-        Vector3 tp = Camera.main.transform.position + Camera.main.transform.forward * (pivotPosition.y + 5.0f);
-        turret.transform.LookAt(tp);
+        turret.transform.LookAt(Camera.main.transform.position + Camera.main.transform.forward * (pivotPosition.y + 5.0f));
 
         // Fires every frame while Z is held.
         if (Input.GetKey(KeyCode.Z))

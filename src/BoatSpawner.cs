@@ -50,11 +50,9 @@ public class BoatSpawner : MonoBehaviour
 
             int idx = GetOpenBoatZoneIdx();
 
-            GameObject _Object = pool.Spawn(boatPrefab.transform,
+            Boat boat = pool.Spawn(boatPrefab.transform,
                 boatZones[idx].transform.position,
-                boatZones[idx].transform.rotation, this.transform).gameObject;
-
-            Boat boat = _Object.GetComponent<Boat>();
+                boatZones[idx].transform.rotation, this.transform).gameObject.GetComponent<Boat>();
             boat.TargetDestination = boatZones[idx].TargetDestination.transform.position;
             boat.BoatZone = boatZones[idx];
 
@@ -79,11 +77,9 @@ public class BoatSpawner : MonoBehaviour
 
             int idx = GetOpenBoatZoneIdx();
 
-            GameObject _Object = pool.Spawn(boatPrefab.transform,
+            Boat boat = pool.Spawn(boatPrefab.transform,
                 boatZones[idx].transform.position,
-                boatZones[idx].transform.rotation, this.transform).gameObject;
-
-            Boat boat = _Object.GetComponent<Boat>();
+                boatZones[idx].transform.rotation, this.transform).gameObject.GetComponent<Boat>();
             boat.TargetDestination = boatZones[idx].TargetDestination.transform.position;
             boat.BoatZone = boatZones[idx];
 

@@ -21,8 +21,7 @@ public class FlickerLight : MonoBehaviour {
 
     IEnumerator RandomFlicker() {
         // Waits 0.05 to 2 seconds between flickers.
-        float randTime = Random.Range(0.05f, 2.0f);
-        yield return new WaitForSeconds(randTime);
+        yield return new WaitForSeconds(Random.Range(0.05f, 2.0f));
 
         // If minFlicker is greater than baseIntensity, the range is reversed and can brighten the
         // light instead of dimming it.
@@ -30,16 +29,14 @@ public class FlickerLight : MonoBehaviour {
 
         float t = 0.0f;
         while(t < flickerSpeed) {
-            float intensity = Mathf.Lerp(baseIntensity, newIntensity, t / flickerSpeed);
-            m_light.intensity = intensity;
+            m_light.intensity = Mathf.Lerp(baseIntensity, newIntensity, t / flickerSpeed);
             yield return new WaitForEndOfFrame();
             t += Time.deltaTime;
         }
 
         t = 0.0f;
         while (t < flickerSpeed) {
-            float intensity = Mathf.Lerp(newIntensity, baseIntensity, t / flickerSpeed);
-            m_light.intensity = intensity;
+            m_light.intensity = Mathf.Lerp(newIntensity, baseIntensity, t / flickerSpeed);
             yield return new WaitForEndOfFrame();
             t += Time.deltaTime;
         }

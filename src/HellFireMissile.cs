@@ -64,8 +64,7 @@ public class HellFireMissile : Bullet
 				int closestNeighbors = -1;
 				for(int i = 0; i < hitColliders.Length; i++)
 				{
-					Collider collider = hitColliders[i];
-					Zombie zomb = collider.transform.gameObject.GetComponent<Zombie>();
+					Zombie zomb = hitColliders[i].transform.gameObject.GetComponent<Zombie>();
 					// Strictly greater keeps the first collider found when neighbor counts tie.
 					if(zomb.NearestNeighborCount > closestNeighbors)
 					{
@@ -117,10 +116,8 @@ public class HellFireMissile : Bullet
 				// Replaces the default two-second life set on spawn, since spawning runs first.
 				miniBomb.OverrideTimeAlive(UnityEngine.Random.Range(0.5f,2f));
 
-				Rigidbody rb = go.GetComponent<Rigidbody>();
-
 				// Force 1000 from the impact point with radius 2 flings bomblets outward.
-				rb.AddExplosionForce(1000f,transform.position,2f);
+				go.GetComponent<Rigidbody>().AddExplosionForce(1000f,transform.position,2f);
 			}
 		}
 	}

@@ -76,10 +76,8 @@ public class SmallCalWeapon : Weapon
         if (currentDelayPerShot > 0) return;
 
         // Scatters the target by up to 2 units on x and z.
-        float randX = Random.Range(-2f, 2f);
-        float randZ = Random.Range(-2f, 2f);
-        targetPositon.x += randX;
-        targetPositon.z += randZ;
+        targetPositon.x += Random.Range(-2f, 2f);
+        targetPositon.z += Random.Range(-2f, 2f);
 
         BulletFactory.Create(BulletPoolManager.BulletType._25MM, position, rotation, targetPositon, shotSpeed);
         if (soundFired)

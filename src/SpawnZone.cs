@@ -56,8 +56,7 @@ public class SpawnZone : MonoBehaviour {
     void Start()
     {
         // Each spawn waits a random time between half of waveTimerDelay and its full value.
-        float randDelay = UnityEngine.Random.Range(waveTimerDelay / 2, waveTimerDelay);
-        this.currentWaveTimer = randDelay;
+        this.currentWaveTimer = UnityEngine.Random.Range(waveTimerDelay / 2, waveTimerDelay);
 
         if (InitialZombieSpawn > 0)
         {
@@ -105,8 +104,7 @@ public class SpawnZone : MonoBehaviour {
         {
             this.Spawn();
 
-            float randDelay = UnityEngine.Random.Range(waveTimerDelay / 2, waveTimerDelay);
-            this.currentWaveTimer = randDelay;
+            this.currentWaveTimer = UnityEngine.Random.Range(waveTimerDelay / 2, waveTimerDelay);
             currentWave++;
         }
 	}
@@ -117,13 +115,11 @@ public class SpawnZone : MonoBehaviour {
         // height, and ignore the collider's centre offset.
         Vector2 rangeSize = new Vector2(this.boxCollider.size.x / 4f, this.boxCollider.size.z / 4f);
 
-        Vector3 randPos = new Vector3(
+        return new Vector3(
             UnityEngine.Random.Range(this.transform.position.x - rangeSize.x, this.transform.position.x + rangeSize.x),
             this.transform.position.y,
             UnityEngine.Random.Range(this.transform.position.z - rangeSize.y, this.transform.position.z + rangeSize.y)
             );
-
-        return randPos;
     }
 
     private void Spawn()

@@ -109,13 +109,9 @@ public class SurvivalModeData
 
             // float.Parse follows the current culture, so decimal separators in the data must
             // match it.
-            float pctN = float.Parse(split[5].Replace("%", String.Empty));
-            float pctJ = float.Parse(split[6].Replace("%", String.Empty));
-            float pctT = float.Parse(split[7].Replace("%", String.Empty));
-
-            wd.pctNormal = pctN / 100f;
-            wd.pctJumper = pctJ / 100f;
-            wd.pctTank = pctT / 100f;
+            wd.pctNormal = float.Parse(split[5].Replace("%", String.Empty)) / 100f;
+            wd.pctJumper = float.Parse(split[6].Replace("%", String.Empty)) / 100f;
+            wd.pctTank = float.Parse(split[7].Replace("%", String.Empty)) / 100f;
 
             return wd;
         }

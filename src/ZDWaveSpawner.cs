@@ -56,8 +56,7 @@ public class ZDWaveSpawner : MonoBehaviour
     {
         BoxCollider c = GetComponent<BoxCollider>();
         Vector2 range = new Vector2(c.size.x / 4f, c.size.z / 4f);
-        Vector3 spawnLocation = new Vector3(UnityEngine.Random.Range(transform.position.x - range.x, transform.position.x + range.x), transform.position.y, UnityEngine.Random.Range(transform.position.z - range.y, transform.position.z + range.y));
-        return spawnLocation;
+        return new Vector3(UnityEngine.Random.Range(transform.position.x - range.x, transform.position.x + range.x), transform.position.y, UnityEngine.Random.Range(transform.position.z - range.y, transform.position.z + range.y));
     }
 
     IEnumerator PerformSpawn()
@@ -147,8 +146,7 @@ public class ZDWaveSpawner : MonoBehaviour
         {
             zombiesToSpawn.Add(ZombiePoolManager.ZombieType.TANK);
         }
-        zombiesToSpawn = Randomize(zombiesToSpawn);
-        return zombiesToSpawn;
+        return Randomize(zombiesToSpawn);
 
     }
 

@@ -83,8 +83,7 @@ public class ZombieTank : Zombie
 	{
 		base.OnCollisionEnter (col);
 		if(!chargeCollider.activeSelf && col.gameObject.CompareTag("Civilian")){
-			Civilian civ = col.gameObject.GetComponent<Civilian>();
-			civ.TakeDamage(null, 100);
+			col.gameObject.GetComponent<Civilian>().TakeDamage(null, 100);
 		}
 	}
 
